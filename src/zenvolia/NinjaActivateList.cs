@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class NinjaActivateList : MonoBehaviour {
+
+
+	void Start () {
+		
+	}
+	
+	
+	
+	void Update () {
+		
+
+	}
+
+
+	
+}
