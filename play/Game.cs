@@ -1,0 +1,45 @@
+// Boots the game as the Unity player would: the persistent managers, then the first scene ("Village").
+using UnityEngine;
+
+namespace Play
+{
+	public static class Game
+	{
+		/// <summary>A clean engine, the scene builders registered, the persistent managers made once, the Village loaded and its first frame run.</summary>
+		public static void Boot()
+		{
+			Engine.Reset();
+			Engine.Scenes["Village"] = Scenes.Village.Build;
+			Engine.Scenes["ID_lounge"] = Scenes.InfiniteLounge.Build;
+			Engine.Scenes["ID_battle"] = Scenes.InfiniteBattle.Build;
+			Engine.Scenes["Pvp_lounge"] = Scenes.PvpLounge.Build;
+			Engine.Scenes["Pvp_battle"] = Scenes.PvpBattle.Build;
+			Engine.Scenes["NinjaDungeon"] = Scenes.NinjaDungeon.Build;
+			Engine.Scenes["TagMatch_lounge"] = Scenes.TagMatchLounge.Build;
+			Engine.ActiveScene = "Village";
+			Engine.Build(() =>
+			{
+				Persistent();
+				Scenes.Village.Build();
+			});
+			Engine.Step();
+		}
+
+		/// <summary>The managers kept across scenes, in the order their Awake and Start read each other.</summary>
+		static void Persistent()
+		{
+			Kit.Script<StatController>("StatController");
+			Kit.Script<CsvLoader>("CsvLoader");
+			Kit.Script<CoinManager>("CoinManager");
+			Kit.Obj("BgmManager").AddComponent<AudioSource>();
+			BgmManager bgm = GameObject.Find("BgmManager").AddComponent<BgmManager>();
+			bgm.mainBgmClip = new[] { new AudioClip { name = "mainBgm1" }, new AudioClip { name = "mainBgm2" } };
+			Kit.Obj("SoundManager").AddComponent<AudioSource>();
+			GameObject.Find("SoundManager").AddComponent<SoundManager>();
+			Kit.Script<SoulManager>("SoulManager").maxSoulDataNum = 120;
+			Kit.Script<NinjaInfoManager>("NinjaInfoManager").magicFinalStat = new int[7];
+			foreach (string name in new[] { "StatController", "CsvLoader", "CoinManager", "BgmManager", "SoundManager", "SoulManager", "NinjaInfoManager" })
+				Kit.Fill(GameObject.Find(name));
+		}
+	}
+}

@@ -1,0 +1,73 @@
+// Stand-ins for Unity's assets and silent components: TextAsset and Resources (files under the output's
+// Resources/), AudioClip, AudioSource, Animator and Renderer keep the state set; Collider2D is a box for triggers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; private set; }
+		public TextAsset(string text) { this.text = text; }
+	}
+
+	public static class Resources
+	{
+		public static T Load<T>(string path) where T : Object
+		{
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+			foreach (string candidate in new[] { file, file + ".csv", file + ".txt" })
+				if (File.Exists(candidate) && typeof(T) == typeof(TextAsset)) return (T)(Object)new TextAsset(File.ReadAllText(candidate)) { name = Path.GetFileNameWithoutExtension(candidate) };
+			return null;
+		}
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop, mute, isPlaying;
+		public float volume = 1f;
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; }
+		public void UnPause() { isPlaying = clip != null; }
+		public void PlayOneShot(AudioClip clip) { }
+	}
+
+	public class Animator : Behaviour
+	{
+		public readonly HashSet<string> triggers = new HashSet<string>();
+		public void SetTrigger(string name) { triggers.Add(name); }
+		public void ResetTrigger(string name) { triggers.Remove(name); }
+		public void Play(string state) { triggers.Clear(); }
+	}
+
+	public class Renderer : Component
+	{
+		public string sortingLayerName = "Default";
+		public int sortingOrder;
+		public bool enabled = true;
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public abstract class Collider2D : Behaviour
+	{
+		internal abstract bool Overlaps(Collider2D other);
+	}
+
+	/// <summary>A trigger box of the given size (a unit box by default) centred on its object.</summary>
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+		internal override bool Overlaps(Collider2D other)
+		{
+			Vector2 otherSize = other is BoxCollider2D box ? box.size : Vector2.one;
+			Vector3 d = transform.position - other.transform.position;
+			return Math.Abs(d.x) < (size.x + otherSize.x) / 2 && Math.Abs(d.y) < (size.y + otherSize.y) / 2;
+		}
+	}
+}

@@ -1,0 +1,108 @@
+// Stand-ins for Unity's runtime services: simulated Time, Input set by the host, Application, Screen,
+// SystemInfo, Debug (to stderr), Camera (world = screen, 1:1) and the Android device bridge.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float timeScale = 1f;
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
+		public static int frameCount { get; private set; }
+		internal static void Reset() { timeScale = 1f; time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; frameCount = 0; }
+		internal static void Advance(float step)
+		{
+			frameCount++;
+			unscaledDeltaTime = step;
+			unscaledTime += step;
+			deltaTime = step * timeScale;
+			time += deltaTime;
+		}
+	}
+
+	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319 }
+
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+		public static Vector3 mousePosition { get; set; }
+		/// <summary>Host: a key press seen by GetKeyDown during the next frame.</summary>
+		public static void PressKey(KeyCode key) { pressed.Add(key); }
+		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		internal static void EndFrame() { pressed.Clear(); }
+		internal static void Reset() { pressed.Clear(); mousePosition = Vector3.zero; }
+	}
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
+
+	public static class Application
+	{
+		/// <summary>Reachable only when the setting GAME_SERVER points the game's URLs at a server.</summary>
+		public static NetworkReachability internetReachability
+		{
+			get { return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static string version { get { return "1.0"; } }
+		public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
+		public static void Quit() { PlayerPrefs.Save(); Engine.OnQuit(); }
+	}
+
+	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+	public static class Screen
+	{
+		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int width { get { return 720; } }
+		public static int height { get { return 1280; } }
+	}
+
+	public static class SystemInfo
+	{
+		public static string operatingSystem { get { return "Android OS (stand-in)"; } }
+		public static string deviceUniqueIdentifier { get { return AndroidJavaClass.AndroidId; } }
+	}
+
+	public static class Debug
+	{
+		public static void Log(object message) { Console.Error.WriteLine(message); }
+		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
+		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); Engine.Errors.Add(Convert.ToString(message)); }
+	}
+
+	public class Camera : Behaviour
+	{
+		static Camera main_;
+		public static Camera main { get { if (main_ == null) main_ = new GameObject("Main Camera").AddComponent<Camera>(); return main_; } }
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+	}
+
+	/// <summary>The device bridge: Settings.Secure android_id is the setting ANDROID_ID.</summary>
+	public class AndroidJavaObject
+	{
+		protected readonly string className;
+		public AndroidJavaObject(string className) { this.className = className; }
+		public T Call<T>(string method, params object[] args) { return (T)(object)new AndroidJavaObject(method); }
+		public T GetStatic<T>(string field) { return (T)(object)new AndroidJavaObject(field); }
+		public T CallStatic<T>(string method, params object[] args)
+		{
+			if (typeof(T) == typeof(string)) return (T)(object)(Array.IndexOf(args, "android_id") >= 0 ? AndroidJavaClass.AndroidId : "");
+			return (T)(object)new AndroidJavaObject(method);
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		internal static string AndroidId { get { return Environment.GetEnvironmentVariable("ANDROID_ID") ?? "stand-in-android-id"; } }
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}

@@ -1,0 +1,79 @@
+// Stand-in for UnityEngine.Transform: hierarchy, and world position = parent position + localPosition
+// (rotation and scale are kept but not composed).
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		Transform parentTransform;
+		public Vector3 localPosition { get; set; }
+		public Vector3 localScale { get; set; } = Vector3.one;
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
+
+		public Vector3 position
+		{
+			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+		}
+		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
+		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
+		public Vector3 lossyScale { get { return localScale; } }
+
+		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+
+		public void SetParent(Transform newParent) { SetParent(newParent, true); }
+		public void SetParent(Transform newParent, bool worldPositionStays)
+		{
+			if (newParent == parentTransform) return;
+			Vector3 world = position;
+			bool wasActive = gameObject.activeInHierarchy;
+			parentTransform?.children.Remove(this);
+			parentTransform = newParent;
+			newParent?.children.Add(this);
+			if (worldPositionStays) position = world;
+			if (gameObject.registered && wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, !wasActive);
+		}
+
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split('/'))
+			{
+				t = t.children.FirstOrDefault(c => c.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true; return false; }
+
+		public void Translate(Vector3 translation) { localPosition += translation; }
+		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
+		public void Rotate(Vector3 euler) { eulerAngles += euler; }
+		public void Rotate(float x, float y, float z) { eulerAngles += new Vector3(x, y, z); }
+
+		public new T GetComponentInChildren<T>()
+		{
+			foreach (Transform t in Walk()) { if (!t.gameObject.activeInHierarchy) continue; T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+			return default(T);
+		}
+		public new T[] GetComponentsInChildren<T>()
+		{
+			return Walk().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
+		}
+		internal IEnumerable<Transform> Walk()
+		{
+			yield return this;
+			foreach (Transform c in children.ToArray()) foreach (Transform t in c.Walk()) yield return t;
+		}
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+	}
+}

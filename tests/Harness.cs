@@ -1,0 +1,46 @@
+// Each test: its own PlayerPrefs file, a clean engine, the game booted into the Village; no parallel runs.
+using System;
+using System.IO;
+using Play;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("PLAYER_PREFS", prefs);
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		ResetSingletons();
+	}
+
+	/// <summary>The statics a fresh process starts with (the game's singletons survive a scene, not a process).</summary>
+	static void ResetSingletons()
+	{
+		StatController.instance = null;
+		CoinManager.Instance = null;
+		CsvLoader.Instance = null;
+		BgmManager.Instance = null;
+		SoundManager.Instance = null;
+		SoulManager.Instance = null;
+		NinjaInfoManager.Instance = null;
+		Time.timeScale = 1f;
+	}
+
+	protected static void Boot() { Game.Boot(); }
+	protected static string Do(string command) { return Commands.Execute(command); }
+	protected static void Wait(float seconds) { Engine.Run(seconds); }
+	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+	protected static int Pref(string key) { return StatController.instance.GetPrefsInt(key); }
+	protected static void SetPref(string key, int value) { StatController.instance.SetPrefs(key, value); }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		File.Delete(prefs);
+	}
+}
