@@ -10,6 +10,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+	GameServer server;
 
 	protected GameTest()
 	{
@@ -32,6 +33,18 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static void Boot() { Game.Boot(); }
+
+	/// <summary>The game server stand-in, in-process on a free port, with GAME_SERVER pointing the game at it.</summary>
+	protected void StartServer()
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer(port);
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
+	}
 	protected static string Do(string command) { return Commands.Execute(command); }
 	protected static void Wait(float seconds) { Engine.Run(seconds); }
 	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
@@ -41,6 +54,8 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
+		server?.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
 		File.Delete(prefs);
 	}
 }

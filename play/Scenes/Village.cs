@@ -22,7 +22,7 @@ namespace Play.Scenes
 			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 
-		/// <summary>NavigationManager with its labels, icons and panels; settings, gallery, tutorial, move and speed.</summary>
+		/// <summary>NavigationManager with its labels, icons and panels; settings, gallery and tutorial.</summary>
 		static void Hub(Transform ui)
 		{
 			NavigationManager nav = Kit.Script<NavigationManager>("NavigationManager", ui);
@@ -55,11 +55,6 @@ namespace Play.Scenes
 			gallery.gridObject = Kit.Obj("galleryGrid", gallery.transform, typeof(UIGrid)).GetComponent<UIGrid>();
 			gallery.galleryListObejct = Kit.Prefab<GalleryListItem>("galleryListItem", "gallerylistitem");
 
-			Kit.Script<MoveManager>("MoveManager", ui);
-			Kit.Script<PlaySpeedManager>("PlaySpeedManager", ui);
-			Kit.Script<UnityAdsManager>("UnityAdsManager", ui);
-			Kit.Script<ServerDataManager>("ServerDataManager");
-			Kit.Script<ServerShopManager>("ServerShopManager");
 		}
 	}
 }

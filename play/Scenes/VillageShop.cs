@@ -1,4 +1,4 @@
-// Village, shop and modes: the shop and its tabs, the battle-mode menu, the rankings.
+// Village, shop, server and modes: server backup, the shop and its tabs, play speed and ads, the battle-mode menu, the rankings.
 using UnityEngine;
 
 namespace Play.Scenes
@@ -8,7 +8,11 @@ namespace Play.Scenes
 		static void Shop(Transform ui)
 		{
 			NavigationManager nav = GameObject.Find("NavigationManager").GetComponent<NavigationManager>();
+			Kit.Script<ServerDataManager>("ServerDataManager");
+			Kit.Script<ServerShopManager>("ServerShopManager");
 			Kit.Script<ShopManager>("ShopManager");
+			Kit.Script<PlaySpeedManager>("PlaySpeedManager", ui);
+			Kit.Script<UnityAdsManager>("UnityAdsManager", ui);
 			nav.shopManageUI = Kit.Panel("shopManageUI", nav.transform);
 			nav.shopManageUI.AddComponent<ShopUiManager>();
 			nav.battleModeUI = Kit.Panel("battleModeUI", nav.transform);

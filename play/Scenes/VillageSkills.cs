@@ -11,6 +11,7 @@ namespace Play.Scenes
 			SkillManager skills = Kit.Script<SkillManager>("SkillManager", ui);
 			skills.autoRubyReward = Kit.Prefab("rewardRuby", "reward_ruby", typeof(RewardRuby), typeof(BoxCollider2D));
 			nav.skillManageUI = Kit.Panel("skillManageUI", nav.transform);
+			Kit.Script<MoveManager>("MoveManager", ui);
 		}
 	}
 }
