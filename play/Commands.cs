@@ -122,6 +122,7 @@ namespace Play
 			if (go.GetComponent<tk2dSprite>() is tk2dSprite tk) sb.Append(" (").Append(tk.spriteName).Append(')');
 			if (go.GetComponent<UISlider>() is UISlider slider) sb.Append(" slider=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
 			if (go.GetComponent<tk2dUIProgressBar>() is tk2dUIProgressBar bar) sb.Append(" bar=").Append(bar.Value.ToString("0.##", CultureInfo.InvariantCulture));
+			if (go.GetComponent<Collider2D>() != null) sb.Append(" at ").Append(t.position.x.ToString("0.##", CultureInfo.InvariantCulture)).Append(',').Append(t.position.y.ToString("0.##", CultureInfo.InvariantCulture));
 			if (go.GetComponent<UIInput>() is UIInput input) sb.Append(" input=\"").Append(input.value).Append('"');
 			sb.Append('\n');
 			foreach (Transform child in t) Describe(child, depth + 1, sb);

@@ -35,7 +35,7 @@ namespace Play
 			BgmManager bgm = GameObject.Find("BgmManager").AddComponent<BgmManager>();
 			bgm.mainBgmClip = new[] { new AudioClip { name = "mainBgm1" }, new AudioClip { name = "mainBgm2" } };
 			Kit.Obj("SoundManager").AddComponent<AudioSource>();
-			GameObject.Find("SoundManager").AddComponent<SoundManager>();
+			GameObject.Find("SoundManager").AddComponent<SoundManager>().damageSound_pvp = new[] { new AudioClip { name = "damageSound_pvp1" }, new AudioClip { name = "damageSound_pvp2" }, new AudioClip { name = "damageSound_pvp3" }, new AudioClip { name = "damageSound_pvp4" }, new AudioClip { name = "damageSound_pvp5" } };
 			Kit.Script<SoulManager>("SoulManager").maxSoulDataNum = 120;
 			Kit.Script<NinjaInfoManager>("NinjaInfoManager").magicFinalStat = new int[7];
 			foreach (string name in new[] { "StatController", "CsvLoader", "CoinManager", "BgmManager", "SoundManager", "SoulManager", "NinjaInfoManager" })

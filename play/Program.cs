@@ -8,8 +8,8 @@ namespace Play
 	{
 		public static int Main(string[] args)
 		{
-			Engine.OnQuit = () => Environment.Exit(0);
 			Game.Boot();
+			Engine.OnQuit = () => Environment.Exit(0);
 			Console.WriteLine("scene Village. Commands: show [PATH], press PATH METHOD [ARG], tap PATH, drag PATH X Y, type PATH TEXT, key NAME, wait SECONDS, quit");
 			string line;
 			while ((line = Console.ReadLine()) != null)

@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>The statics a fresh process starts with (the game's singletons survive a scene, not a process).</summary>
-	static void ResetSingletons()
+	protected static void ResetSingletons()
 	{
 		StatController.instance = null;
 		CoinManager.Instance = null;
@@ -33,6 +33,14 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static void Boot() { Game.Boot(); }
+
+	/// <summary>A new run of the program on the same prefs file: saved, fresh singletons, booted again.</summary>
+	protected static void Restart()
+	{
+		PlayerPrefs.Save();
+		ResetSingletons();
+		Boot();
+	}
 
 	/// <summary>The game server stand-in, in-process on a free port, with GAME_SERVER pointing the game at it.</summary>
 	protected void StartServer()

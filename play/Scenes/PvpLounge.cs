@@ -1,4 +1,6 @@
-// Scene builder for "Pvp_lounge": the team-battle lounge.
+// Scene builder for "Pvp_lounge": the team-battle lounge (TeamBattleLounge) and its server sync (BattleServerManager)
+// with the ranking rows it instantiates (TeamBattleRankingList) in the ranking tab's grid.
+using System.Linq;
 using UnityEngine;
 
 namespace Play.Scenes
@@ -7,6 +9,16 @@ namespace Play.Scenes
 	{
 		public static void Build()
 		{
+			Transform ui = Kit.Obj("UI Root").transform;
+			TeamBattleLounge lounge = Kit.Script<TeamBattleLounge>("TeamBattleLounge", ui);
+			lounge.ninjaListSprite = Kit.Many(10, n => Kit.Obj("ninjaListSprite" + n, lounge.transform, typeof(UISprite))).Select(go => go.GetComponent<UISprite>()).ToArray();
+			lounge.contents_Ranking = Kit.Obj("contents_Ranking", lounge.transform);
+			lounge.contents_Guide = Kit.Panel("contents_Guide", lounge.transform);
+
+			BattleServerManager server = Kit.Script<BattleServerManager>("BattleServerManager", ui);
+			server.gridObject = Kit.Obj("rankingGrid", lounge.contents_Ranking.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+			server.rankingListItem = Kit.Prefab<TeamBattleRankingList>("rankingListItem", null);
+			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 	}
 }

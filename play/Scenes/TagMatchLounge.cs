@@ -1,4 +1,5 @@
-// Scene builder for "TagMatch_lounge": the tag-match lounge.
+// Scene builder for "TagMatch_lounge": the tag-match lounge. TagMatchManager (its state and the two hit effects the
+// hero shots spawn) and one TagMatchHeroList per hero. Nothing in the code creates the shots or the heroes they hit.
 using UnityEngine;
 
 namespace Play.Scenes
@@ -7,6 +8,12 @@ namespace Play.Scenes
 	{
 		public static void Build()
 		{
+			Transform ui = Kit.Obj("UI Root").transform;
+			TagMatchManager match = Kit.Script<TagMatchManager>("TagMatchManager");
+			match.damagaEffect = Kit.Many(2, n => Kit.Prefab("damagaEffect" + n, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite)));
+			for (int n = 1; n <= Village.HeroCount; n++)
+				Kit.Script<TagMatchHeroList>("tagMatchHero" + n, ui).myHeroNum = n;
+			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 	}
 }

@@ -33,8 +33,35 @@ namespace Play.Scenes
 				nav.naviIcons[i] = Kit.Obj("naviIcon" + (i + 1), nav.transform, typeof(UISprite)).GetComponent<UISprite>();
 				nav.naviIcons[i].spriteName = "icon_bt" + (i + 1);
 				nav.naviOverBg[i] = Kit.Obj("naviOverBg" + (i + 1), nav.transform, typeof(UISprite)).GetComponent<UISprite>();
+				nav.naviOverBg[i].gameObject.SetActive(false);
 			}
+			nav.spawnMenuButton = Kit.Obj("spawnMenuButton", nav.transform);
+			nav.beginnerGuideBt = Kit.Obj("beginnerGuideBt", nav.transform);
+			nav.villageMenuSetLeft = Kit.Obj("villageMenuSetLeft", nav.transform);
+			nav.villageMenuSetRight = Kit.Obj("villageMenuSetRight", nav.transform);
+			nav.ninjaAmountUI = Kit.Obj("ninjaAmountUI", nav.transform);
+			nav.middleZoneObject = Kit.Obj("middleZoneObject", nav.transform);
+			nav.middle_basic = Kit.Obj("middle_basic", nav.middleZoneObject.transform);
+			nav.middle_shopbt = Kit.Obj("middle_shopbt", nav.middleZoneObject.transform);
+			nav.guideMentLabel = Kit.Obj("guideMentLabel", nav.transform, typeof(UILabel)).GetComponent<UILabel>();
+			nav.guideMentLabel.gameObject.SetActive(false);
+
+			nav.newTutoSet = Kit.Panel("newTutoSet", nav.transform);
+			nav.newTuto_con1 = Kit.Panel("newTuto_con1", nav.newTutoSet.transform);
+			nav.newTuto_con2 = Kit.Panel("newTuto_con2", nav.newTutoSet.transform);
+			nav.newTuto_con3 = Kit.Panel("newTuto_con3", nav.newTutoSet.transform);
+
+			nav.newNinjaPopup = Kit.Panel("newNinjaPopup", nav.transform);
+			nav.newNinjaObject = Kit.Obj("newNinjaObject", nav.newNinjaPopup.transform);
+			nav.newNinjaSprite = Kit.Obj("newNinjaSprite", nav.newNinjaObject.transform, typeof(UISprite)).GetComponent<UISprite>();
+			nav.newNinjaNameLabel = Kit.Obj("newNinjaNameLabel", nav.newNinjaObject.transform, typeof(UILabel)).GetComponent<UILabel>();
 			nav.newNinjaEffects = Kit.Prefab("newNinjaEffects", "Firework");
+
+			nav.successSavePop = Kit.Panel("successSavePop", nav.transform);
+			nav.resultPopUpMessage = Kit.Obj("resultPopUpMessage", nav.successSavePop.transform, typeof(UILabel)).GetComponent<UILabel>();
+			nav.dataBackUpPopup = Kit.Panel("dataBackUpPopup", nav.transform);
+			nav.restoreBtEnable = Kit.Panel("restoreBtEnable", nav.dataBackUpPopup.transform);
+			nav.restoreBtDisable = Kit.Panel("restoreBtDisable", nav.dataBackUpPopup.transform);
 
 			nav.settingManageUI = Kit.Panel("settingManageUI", nav.transform);
 			nav.settingManageUI.AddComponent<SettingManager>();
@@ -51,10 +78,10 @@ namespace Play.Scenes
 			nav.galleryManageList = Kit.Panel("galleryManageList", nav.transform);
 			GalleryManager gallery = Kit.Script<GalleryManager>("GalleryManager", nav.galleryManageList.transform);
 			gallery.clearNumSet = new int[] { 10, 20, 30, 50, 100 };
-			gallery.pictureList = Kit.Many(gallery.clearNumSet.Length, i => { GameObject p = Kit.Obj("picture" + i, gallery.transform); p.SetActive(false); return p; });
+			gallery.viewListSet = Kit.Panel("viewListSet", gallery.transform);
+			gallery.pictureList = Kit.Many(gallery.clearNumSet.Length, i => Kit.Panel("picture" + i, gallery.viewListSet.transform));
 			gallery.gridObject = Kit.Obj("galleryGrid", gallery.transform, typeof(UIGrid)).GetComponent<UIGrid>();
-			gallery.galleryListObejct = Kit.Prefab<GalleryListItem>("galleryListItem", "gallerylistitem");
-
+			gallery.galleryListObejct = Kit.Prefab<GalleryListItem>("galleryListItem", "gallerylistitem", item => item.coverSprite = Kit.Obj("coverSprite", item.transform));
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Village, the defense stage: the stage, monster, ninja and hero managers, the field groups, and the prefabs
+// Village, the defense stage: the stage, monster, ninja and hero managers, the field groups and walls, and the prefabs
 // they instantiate (monsters, bosses, field and team ninjas, heroes, shots and effects) with their tags and numbers.
 using System;
 using UnityEngine;
@@ -17,8 +17,14 @@ namespace Play.Scenes
 			GameObject heroGroup = Kit.Obj("heroGroup");
 			Kit.Obj("dungeonIcon", null, typeof(ArrMotion2)).tag = "dungeonicon";
 
+			Walls();
+
 			DefenseStageManager stage = Kit.Script<DefenseStageManager>("DefenseStageManager");
 			stage.bgSprite = Kit.Obj("bgSprite", stage.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			stage.mentObject = Kit.Panel("mentObject", stage.transform);
+			stage.mentLabel = Kit.Obj("mentLabel", stage.mentObject.transform, typeof(UILabel)).GetComponent<UILabel>();
+			stage.giftCheckPop = Kit.Panel("giftCheckPop", stage.transform);
+			stage.giftCheckLabel = Kit.Obj("giftCheckLabel", stage.giftCheckPop.transform, typeof(UILabel)).GetComponent<UILabel>();
 			stage.giftMonPrefabs = Kit.Prefab("giftMon", "gift", typeof(GiftmonManager), typeof(tk2dSprite), typeof(BoxCollider2D));
 
 			MonsterManager monsters = Kit.Script<MonsterManager>("MonsterManager");
@@ -92,6 +98,25 @@ namespace Play.Scenes
 			team.skillBgObject = Kit.Prefab<HeroSkillBg>("skillBg", null);
 			team.skillEffectObject = Effect("skillEffect");
 			team.missEffectIcon = Effect("missEffectIcon");
+		}
+
+		/// <summary>The field's walls: trigger boxes just outside the area a ninja is dragged in (x -4..4, y -5..1.6),
+		/// clear of the monster and team lane above it (y 3.2 and up), that push a ninja back in.</summary>
+		static void Walls()
+		{
+			GameObject walls = Kit.Obj("walls");
+			Wall(walls, "top", 0f, 2.3f, 8.8f, 0.5f);
+			Wall(walls, "bottom", 0f, -6f, 8.8f, 1f);
+			Wall(walls, "left", -5.5f, -2f, 2f, 8f);
+			Wall(walls, "right", 5.5f, -2f, 2f, 8f);
+		}
+
+		static void Wall(GameObject walls, string side, float x, float y, float width, float height)
+		{
+			GameObject wall = Kit.Obj("wall_" + side, walls.transform, typeof(WallObject), typeof(BoxCollider2D));
+			wall.transform.position = new Vector3(x, y, 0f);
+			wall.GetComponent<WallObject>().wallName = side;
+			wall.GetComponent<BoxCollider2D>().size = new Vector2(width, height);
 		}
 
 		/// <summary>A monster prefab: its script, a sprite, a death-clip animator, a trigger box and an energy bar.</summary>

@@ -90,7 +90,7 @@ public class SoulInfoView : MonoBehaviour {
 			attachBtObject.gameObject.SetActive(false);
 		}
 		int selectedUI=SoulManager.Instance.nowSelectedSoulNum;
-		soulLevelUpCostNum=(SoulManager.Instance.upgradeCostCsv[SoulManager.Instance.soulData[selectedUI-1].soulNum]*SoulManager.Instance.soulData[SoulManager.Instance.nowSelectedSoulNum-1].soulGrade)+(SoulManager.Instance.soulData[SoulManager.Instance.nowSelectedSoulNum-1].soulLevel*SoulManager.Instance.upgradeCostCsv[SoulManager.Instance.soulData[selectedUI-1].soulNum]);
+		soulLevelUpCostNum=(SoulManager.Instance.upgradeCostCsv[SoulManager.Instance.soulData[selectedUI-1].soulNum-1]*SoulManager.Instance.soulData[SoulManager.Instance.nowSelectedSoulNum-1].soulGrade)+(SoulManager.Instance.soulData[SoulManager.Instance.nowSelectedSoulNum-1].soulLevel*SoulManager.Instance.upgradeCostCsv[SoulManager.Instance.soulData[selectedUI-1].soulNum-1]);
 		soulLevelUpCostLabel.text=soulLevelUpCostNum.ToString();
 		soulLevelUpBt.SetActive(true);
 		if(SoulManager.Instance.soulData[SoulManager.Instance.nowSelectedSoulNum-1].soulLevel>=50) {

@@ -299,6 +299,10 @@ public class MonsterManager : MonoBehaviour {
                 {
                     targetFinalBossNum = defenseStageManagerScript.finalBossNum - 36;
                 }
+                else
+                {
+                    targetFinalBossNum = defenseStageManagerScript.finalBossNum;
+                }
 
                 GameObject monObj = Instantiate(finalBossCharacterSet[targetFinalBossNum]) as GameObject;
                 monObj.transform.parent = monsterGroup.transform;

@@ -52,7 +52,6 @@ public class GameServer
         public Dictionary<string, string> Team;       // team battle: the last pvpmemberdata_upload
         public long BattleScore;
         public DateTime PvpTicketDay; public int PvpTicketsUsed; public DateTime PvpRewardDay;
-        public bool InTag; public int TagHero; public long TagPoint;
         public HashSet<string> Coupons = new HashSet<string>();
     }
 
@@ -407,24 +406,13 @@ public class GameServer
         return null;
     }
 
+    // No script uploads tag-match results, so the tag-match board is empty: "Ranker_NO", and rank 0.
     string TagMatch(Dictionary<string, string> f)
     {
-        string id = Get(f, "ID");
         switch (Op(f))
         {
-            case "teamranking_receive": return Rows(Board("tag"));
-            case "myranking_tagmatch_village": return MyRank(Board("tag"), id).ToString();
-            // No script uploads tag-match results yet; this is the upload a tag-match manager would make.
-            case "tagmatchdata_upload":
-            {
-                if (!KeyOk(f, Salt + id + "tagmatch")) return "Key_Error";
-                User u = Add(id);
-                bool had = u.InTag;
-                u.InTag = true;
-                u.TagHero = (int)Num(f, "HeroTeamNum");
-                u.TagPoint += Num(f, "GetTagMatchPoint");
-                return had ? "update_OK" : "insert_OK";
-            }
+            case "teamranking_receive": return "Ranker_NO";
+            case "myranking_tagmatch_village": return "0";
         }
         return null;
     }
@@ -511,7 +499,6 @@ public class GameServer
             if (mode == "defense" && u.ClearStage.HasValue) list.Add(new Entry { User = u, Score = u.ClearStage.Value, Hero = u.TeamHeroNum });
             if (mode == "idef" && u.InIdef) list.Add(new Entry { User = u, Score = u.KillPoint, Hero = u.IdefHero });
             if (mode == "team" && u.Team != null) list.Add(new Entry { User = u, Score = u.BattleScore, Hero = (int)Num(u.Team, "HeroTeamNum") });
-            if (mode == "tag" && u.InTag) list.Add(new Entry { User = u, Score = u.TagPoint, Hero = u.TagHero });
         }
         return list;
     }

@@ -85,6 +85,7 @@ public class DungeonHeroControl : MonoBehaviour {
 				nowAttackObject = Instantiate (ninjaDungeonManagerScript.heroAttackObject[1], attackPosition, Quaternion.identity);
 				DungeonHeroAttack heroAttackScript1 = nowAttackObject.GetComponent<DungeonHeroAttack> ();
 				heroAttackScript1.attackPower = heroPower;
+				heroAttackScript1.heroName = heroType;
 				yield return new WaitForSeconds(0.1f);
 				attackPositionX = gameObject.transform.position.x - 0.2f;
 				attackPositionY = gameObject.transform.position.y + 0.1f;

@@ -29,7 +29,7 @@ namespace DG.Tweening
 		internal Action<Vector3> setter;
 		internal Vector3 endValue, start, end;
 		internal float duration, elapsed, jumpPower;
-		internal int loops = 1, loopsDone, jumps;
+		internal int loops = 1, loopsDone, jumps, frame;
 		internal LoopType loopType;
 		internal bool relative, unscaled, started;
 		internal TweenCallback onComplete;
@@ -44,6 +44,7 @@ namespace DG.Tweening
 				start = getter();
 				end = relative ? start + endValue : endValue;
 			}
+			if (frame == Time.frameCount) return true; // made this frame: its time starts now, as an Invoke's does
 			elapsed += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
 			float t = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
 			bool backwards = loopType == LoopType.Yoyo && loopsDone % 2 == 1;
@@ -72,7 +73,7 @@ namespace DG.Tweening
 		internal static Tweener Add(Transform target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
 		{
 			if (!hooked) { hooked = true; Engine.Tick += Update; }
-			Tweener t = new Tweener { target = target, getter = getter, setter = setter, endValue = endValue, duration = duration };
+			Tweener t = new Tweener { target = target, getter = getter, setter = setter, endValue = endValue, duration = duration, frame = Time.frameCount };
 			tweens.Add(t);
 			return t;
 		}

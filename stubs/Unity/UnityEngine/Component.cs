@@ -58,7 +58,7 @@ namespace UnityEngine
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { Engine.ConvertArg(value, m.GetParameters()[0].ParameterType) };
 			IEnumerator routine = (IEnumerator)m.Invoke(this, args);
-			if (!gameObject.activeInHierarchy) return null;
+			if (routine == null || !gameObject.activeInHierarchy) return null;   // a void method: called once, as Unity does
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(IEnumerator routine)
@@ -114,7 +114,7 @@ namespace UnityEngine
 	{
 		readonly float until;
 		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
+		public override bool keepWaiting { get { return !Time.Reached(until, true); } }
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }

@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); contacts.Clear();
-			Errors.Clear(); Scenes.Clear(); Tick = null;
+			Errors.Clear(); Scenes.Clear(); DG.Tweening.DOTween.KillAll();
 			pendingScene = null; building = 0; QuitRequested = false; ActiveScene = "";
 			OnQuit = () => QuitRequested = true;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Load();
@@ -72,11 +72,11 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToArray()) StartBehaviour(b);
-			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Message(b, "Update");
+			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "Update");   // never before its Start, as in Unity
 			RunInvokes();
 			RunCoroutines();
 			Tick?.Invoke();
-			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.isActiveAndEnabled) Message(b, "LateUpdate");
+			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "LateUpdate");
 			Physics();
 			EndOfFrame();
 			Input.EndFrame();
@@ -188,7 +188,7 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			foreach (KeyValuePair<Object, float> d in destroyQueue.Where(d => d.Value <= Time.time).ToArray())
+			foreach (KeyValuePair<Object, float> d in destroyQueue.Where(d => Time.Reached(d.Value, false)).ToArray())
 			{
 				destroyQueue.Remove(d);
 				DestroyNow(d.Key);
@@ -229,7 +229,7 @@ namespace UnityEngine
 
 		static bool Waiting(object wait)
 		{
-			if (wait is float until) return Time.time < until;
+			if (wait is float until) return !Time.Reached(until, false);
 			if (wait is Coroutine other) return !other.done;
 			if (wait is WWW www) return !www.isDone;
 			if (wait is CustomYieldInstruction custom) return custom.keepWaiting;
@@ -275,7 +275,7 @@ namespace UnityEngine
 		{
 			foreach (Invocation i in invokes.OrderBy(i => i.at).ToArray())
 			{
-				if (i.at > Time.time || !invokes.Contains(i)) continue;
+				if (!Time.Reached(i.at, false) || !invokes.Contains(i)) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (!i.owner.isActiveAndEnabled) continue;
 				if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);

@@ -8,22 +8,25 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1f;
-		public static float time { get; private set; }
+		static double scaled, unscaled;
+		public static float time { get { return (float)scaled; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float unscaledTime { get { return (float)unscaled; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static int frameCount { get; private set; }
-		internal static void Reset() { timeScale = 1f; time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; scaled = unscaled = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; }
 		internal static void Advance(float step)
 		{
 			frameCount++;
 			unscaledDeltaTime = step;
-			unscaledTime += step;
+			unscaled += step;
 			deltaTime = step * timeScale;
-			time += deltaTime;
+			scaled += deltaTime;
 		}
+		/// <summary>Whether a moment of game (or unscaled) time has come, within a hair of rounding.</summary>
+		internal static bool Reached(float moment, bool realtime) { return (realtime ? unscaled : scaled) >= moment - 1e-4; }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319 }

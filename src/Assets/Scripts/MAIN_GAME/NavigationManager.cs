@@ -915,7 +915,7 @@ public class NavigationManager : MonoBehaviour
 
     public void GoTagMatchLounge()
     {
-        SceneManager.LoadScene("TagMatch_Lounge");
+        SceneManager.LoadScene("TagMatch_lounge");
         SoundManager.Instance.PlaySound(SoundManager.Instance.hitButton);
     }
 
