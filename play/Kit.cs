@@ -50,6 +50,18 @@ namespace Play
 			return go;
 		}
 
+		/// <summary>An active child object carrying one widget (label, sprite, slider, grid, bar).</summary>
+		public static T Widget<T>(string name, Transform parent) where T : Component
+		{
+			return Obj(name, parent, typeof(T)).GetComponent<T>();
+		}
+
+		/// <summary>An effect prefab that removes itself (EffectsInstantiate) once shown.</summary>
+		public static GameObject Effect(string name)
+		{
+			return Prefab(name, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite));
+		}
+
 		public static GameObject[] Many(int count, Func<int, GameObject> make)
 		{
 			return Enumerable.Range(1, count).Select(make).ToArray();

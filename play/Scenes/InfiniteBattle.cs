@@ -21,9 +21,9 @@ namespace Play.Scenes
 			InfiniteDefManager def = Kit.Script<InfiniteDefManager>("InfiniteDefManager", ui);
 			def.ninjaGroup = ninjaGroup;
 			def.heroGroup = heroGroup;
-			def.ninjaGridObject = Widget<UIGrid>("ninjaGrid", def.transform);
+			def.ninjaGridObject = Kit.Widget<UIGrid>("ninjaGrid", def.transform);
 			def.ninjaListObject = Kit.Prefab<Id_NinjaListItem>("ninjaListItem", null);
-			def.heroGridObject = Widget<UIGrid>("heroGrid", def.transform);
+			def.heroGridObject = Kit.Widget<UIGrid>("heroGrid", def.transform);
 			def.heroListObject = Kit.Prefab<Id_HeroListItem>("heroListItem", null);
 			def.ninjaUnitObject = Kit.Many(Village.NinjaCount, n => Unit<Id_NinjaControl>("ninja" + n, c =>
 			{
@@ -40,9 +40,9 @@ namespace Play.Scenes
 			}, "hero" + n));
 			def.ninjaAttackObject = new[] { Unit<Id_NinjaAttack_Parabola>("ninjaAttackParabola", null, null), Unit<Id_NinjaAttack_Linear>("ninjaAttackLinear", null, null) };
 			def.heroAttackObject = Kit.Many(Village.HeroCount, n => Unit<Id_HeroAttack>("heroAttack" + n, null, null));
-			def.ninjaAttackEffect = Kit.Many(5, n => Effect("ninjaAttackEffect" + n));
-			def.missEffectIcon = Effect("missEffectIcon");
-			def.dragonFireObject = Effect("dragonFire");
+			def.ninjaAttackEffect = Kit.Many(5, n => Kit.Effect("ninjaAttackEffect" + n));
+			def.missEffectIcon = Kit.Effect("missEffectIcon");
+			def.dragonFireObject = Kit.Effect("dragonFire");
 			def.defenseResultPopup = Kit.Panel("defenseResultPopup", def.transform);
 			def.defenseResultPopup.AddComponent<Id_BattleRasultPop>();
 
@@ -61,7 +61,7 @@ namespace Play.Scenes
 				m.moveType = "walk";
 			}, null));
 			monsters.monsterAttackObject = Unit<Id_MonsterAttack_Linear>("monsterAttack", null, null);
-			monsters.monsterDamageEffect = Effect("monsterDamageEffect");
+			monsters.monsterDamageEffect = Kit.Effect("monsterDamageEffect");
 
 			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
@@ -75,16 +75,6 @@ namespace Play.Scenes
 			if (sprite != null) go.GetComponent<tk2dSprite>().spriteName = sprite;
 			Kit.Fill(go);
 			return go;
-		}
-
-		static GameObject Effect(string name)
-		{
-			return Kit.Prefab(name, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite));
-		}
-
-		static T Widget<T>(string name, Transform parent) where T : Component
-		{
-			return Kit.Obj(name, parent, typeof(T)).GetComponent<T>();
 		}
 	}
 }

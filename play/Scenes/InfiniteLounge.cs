@@ -11,27 +11,22 @@ namespace Play.Scenes
 			Transform ui = Kit.Obj("UI Root").transform;
 			InfiniteLoungeManager lounge = Kit.Script<InfiniteLoungeManager>("InfiniteLoungeManager", ui);
 			lounge.playBtFree = Kit.Panel("playBtFree", lounge.transform);
-			lounge.playRemainLabel = Widget<UILabel>("playRemainLabel", lounge.playBtFree.transform);
+			lounge.playRemainLabel = Kit.Widget<UILabel>("playRemainLabel", lounge.playBtFree.transform);
 			lounge.playBtRuby = Kit.Panel("playBtRuby", lounge.transform);
-			lounge.menu1Sprite = Widget<UISprite>("menu1Sprite", lounge.transform);
+			lounge.menu1Sprite = Kit.Widget<UISprite>("menu1Sprite", lounge.transform);
 			lounge.menu1Sprite.spriteName = "bt_arr_green";
-			lounge.menu2Sprite = Widget<UISprite>("menu2Sprite", lounge.transform);
+			lounge.menu2Sprite = Kit.Widget<UISprite>("menu2Sprite", lounge.transform);
 			lounge.menu2Sprite.spriteName = "bt_arr_grey";
 			lounge.contents_Ranking = Kit.Obj("contents_Ranking", lounge.transform);
 			lounge.contents_Guide = Kit.Panel("contents_Guide", lounge.transform);
 
 			Id_ServerManager server = Kit.Script<Id_ServerManager>("Id_ServerManager", ui);
-			server.gridObject = Widget<UIGrid>("rankingGrid", lounge.contents_Ranking.transform);
-			server.myRankingNumLabel = Widget<UILabel>("myRankingNumLabel", lounge.contents_Ranking.transform);
+			server.gridObject = Kit.Widget<UIGrid>("rankingGrid", lounge.contents_Ranking.transform);
+			server.myRankingNumLabel = Kit.Widget<UILabel>("myRankingNumLabel", lounge.contents_Ranking.transform);
 			server.rankingListItem = Kit.Prefab<Id_RankingListItem>("rankingListItem", null);
 			server.rankerInfo = new string[0];   // a serialized public array is empty, never null, until a ranking reply fills it
 
 			Kit.Fill(ui.gameObject);
-		}
-
-		static T Widget<T>(string name, Transform parent) where T : Component
-		{
-			return Kit.Obj(name, parent, typeof(T)).GetComponent<T>();
 		}
 	}
 }

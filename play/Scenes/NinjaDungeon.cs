@@ -14,15 +14,15 @@ namespace Play.Scenes
 			dungeon.startButtionObject = Kit.Obj("startButtionObject", dungeon.transform);
 			dungeon.exitButtionObject = Kit.Obj("exitButtionObject", dungeon.transform);
 			dungeon.dungeonPlayBt = Kit.Obj("dungeonPlayBt", dungeon.startButtionObject.transform);
-			dungeon.dungeonPlayCostLabel = Label("dungeonPlayCostLabel", dungeon.dungeonPlayBt.transform);
-			dungeon.gridObject = Kit.Obj("ninjaListGrid", dungeon.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+			dungeon.dungeonPlayCostLabel = Kit.Widget<UILabel>("dungeonPlayCostLabel", dungeon.dungeonPlayBt.transform);
+			dungeon.gridObject = Kit.Widget<UIGrid>("ninjaListGrid", dungeon.transform);
 			dungeon.ninjaListObject = Kit.Prefab<DungeonNinjaList>("ninjaListItem", null);
 
 			dungeon.resultPopUp = Kit.Panel("resultPopUp", dungeon.transform);
-			dungeon.resultLabel_win = Label("resultLabel_win", dungeon.resultPopUp.transform);
-			dungeon.resultLabel_lose = Label("resultLabel_lose", dungeon.resultPopUp.transform);
-			dungeon.result_ninjaSprite = Kit.Obj("result_ninjaSprite", dungeon.resultPopUp.transform, typeof(UISprite)).GetComponent<UISprite>();
-			dungeon.result_lockSprite = Kit.Obj("result_lockSprite", dungeon.resultPopUp.transform, typeof(UISprite)).GetComponent<UISprite>();
+			dungeon.resultLabel_win = Kit.Widget<UILabel>("resultLabel_win", dungeon.resultPopUp.transform);
+			dungeon.resultLabel_lose = Kit.Widget<UILabel>("resultLabel_lose", dungeon.resultPopUp.transform);
+			dungeon.result_ninjaSprite = Kit.Widget<UISprite>("result_ninjaSprite", dungeon.resultPopUp.transform);
+			dungeon.result_lockSprite = Kit.Widget<UISprite>("result_lockSprite", dungeon.resultPopUp.transform);
 			dungeon.exitPopUp = Kit.Panel("exitPopUp", dungeon.transform);
 
 			dungeon.attackObject_Parabola = Shot<DungeonAttackParabola>("attackObject_Parabola");
@@ -37,11 +37,6 @@ namespace Play.Scenes
 			ninja.tag = "dungeonninja";
 			ninja.transform.position = new Vector3(2f, 0f, 0f);
 			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
-		}
-
-		static UILabel Label(string name, Transform parent)
-		{
-			return Kit.Obj(name, parent, typeof(UILabel)).GetComponent<UILabel>();
 		}
 
 		static GameObject Shot<T>(string name) where T : Component

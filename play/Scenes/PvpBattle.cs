@@ -38,7 +38,7 @@ namespace Play.Scenes
 		static GameObject SlotSet<T>(string name, string tag, Action<T, int> number) where T : Component
 		{
 			GameObject set = Kit.Prefab(name, tag);
-			for (int n = 1; n <= 10; n++) number(Kit.Obj("slot" + n, set.transform, typeof(T)).GetComponent<T>(), n);
+			for (int n = 1; n <= 10; n++) number(Kit.Widget<T>("slot" + n, set.transform), n);
 			Kit.Fill(set);
 			return set;
 		}

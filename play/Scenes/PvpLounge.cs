@@ -16,7 +16,7 @@ namespace Play.Scenes
 			lounge.contents_Guide = Kit.Panel("contents_Guide", lounge.transform);
 
 			BattleServerManager server = Kit.Script<BattleServerManager>("BattleServerManager", ui);
-			server.gridObject = Kit.Obj("rankingGrid", lounge.contents_Ranking.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+			server.gridObject = Kit.Widget<UIGrid>("rankingGrid", lounge.contents_Ranking.transform);
 			server.rankingListItem = Kit.Prefab<TeamBattleRankingList>("rankingListItem", null);
 			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}

@@ -30,9 +30,9 @@ namespace Play.Scenes
 			nav.naviOverBg = new UISprite[3];
 			for (int i = 0; i < 3; i++)
 			{
-				nav.naviIcons[i] = Kit.Obj("naviIcon" + (i + 1), nav.transform, typeof(UISprite)).GetComponent<UISprite>();
+				nav.naviIcons[i] = Kit.Widget<UISprite>("naviIcon" + (i + 1), nav.transform);
 				nav.naviIcons[i].spriteName = "icon_bt" + (i + 1);
-				nav.naviOverBg[i] = Kit.Obj("naviOverBg" + (i + 1), nav.transform, typeof(UISprite)).GetComponent<UISprite>();
+				nav.naviOverBg[i] = Kit.Widget<UISprite>("naviOverBg" + (i + 1), nav.transform);
 				nav.naviOverBg[i].gameObject.SetActive(false);
 			}
 			nav.spawnMenuButton = Kit.Obj("spawnMenuButton", nav.transform);
@@ -43,7 +43,7 @@ namespace Play.Scenes
 			nav.middleZoneObject = Kit.Obj("middleZoneObject", nav.transform);
 			nav.middle_basic = Kit.Obj("middle_basic", nav.middleZoneObject.transform);
 			nav.middle_shopbt = Kit.Obj("middle_shopbt", nav.middleZoneObject.transform);
-			nav.guideMentLabel = Kit.Obj("guideMentLabel", nav.transform, typeof(UILabel)).GetComponent<UILabel>();
+			nav.guideMentLabel = Kit.Widget<UILabel>("guideMentLabel", nav.transform);
 			nav.guideMentLabel.gameObject.SetActive(false);
 
 			nav.newTutoSet = Kit.Panel("newTutoSet", nav.transform);
@@ -53,12 +53,12 @@ namespace Play.Scenes
 
 			nav.newNinjaPopup = Kit.Panel("newNinjaPopup", nav.transform);
 			nav.newNinjaObject = Kit.Obj("newNinjaObject", nav.newNinjaPopup.transform);
-			nav.newNinjaSprite = Kit.Obj("newNinjaSprite", nav.newNinjaObject.transform, typeof(UISprite)).GetComponent<UISprite>();
-			nav.newNinjaNameLabel = Kit.Obj("newNinjaNameLabel", nav.newNinjaObject.transform, typeof(UILabel)).GetComponent<UILabel>();
+			nav.newNinjaSprite = Kit.Widget<UISprite>("newNinjaSprite", nav.newNinjaObject.transform);
+			nav.newNinjaNameLabel = Kit.Widget<UILabel>("newNinjaNameLabel", nav.newNinjaObject.transform);
 			nav.newNinjaEffects = Kit.Prefab("newNinjaEffects", "Firework");
 
 			nav.successSavePop = Kit.Panel("successSavePop", nav.transform);
-			nav.resultPopUpMessage = Kit.Obj("resultPopUpMessage", nav.successSavePop.transform, typeof(UILabel)).GetComponent<UILabel>();
+			nav.resultPopUpMessage = Kit.Widget<UILabel>("resultPopUpMessage", nav.successSavePop.transform);
 			nav.dataBackUpPopup = Kit.Panel("dataBackUpPopup", nav.transform);
 			nav.restoreBtEnable = Kit.Panel("restoreBtEnable", nav.dataBackUpPopup.transform);
 			nav.restoreBtDisable = Kit.Panel("restoreBtDisable", nav.dataBackUpPopup.transform);
@@ -80,7 +80,7 @@ namespace Play.Scenes
 			gallery.clearNumSet = new int[] { 10, 20, 30, 50, 100 };
 			gallery.viewListSet = Kit.Panel("viewListSet", gallery.transform);
 			gallery.pictureList = Kit.Many(gallery.clearNumSet.Length, i => Kit.Panel("picture" + i, gallery.viewListSet.transform));
-			gallery.gridObject = Kit.Obj("galleryGrid", gallery.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+			gallery.gridObject = Kit.Widget<UIGrid>("galleryGrid", gallery.transform);
 			gallery.galleryListObejct = Kit.Prefab<GalleryListItem>("galleryListItem", "gallerylistitem", item => item.coverSprite = Kit.Obj("coverSprite", item.transform));
 		}
 	}

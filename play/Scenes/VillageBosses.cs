@@ -21,32 +21,32 @@ namespace Play.Scenes
 				return boss;
 			});
 			raid.ninjaBossAttackObject = Kit.Prefab("ninjaBossAttack", null, typeof(NinjaBossAttack), typeof(tk2dSprite));
-			raid.bossmobDamageEffect = Kit.Many(2, n => Effect("bossmobDamageEffect" + n));
-			raid.bossmobDeadEffect = Effect("bossmobDeadEffect");
+			raid.bossmobDamageEffect = Kit.Many(2, n => Kit.Effect("bossmobDamageEffect" + n));
+			raid.bossmobDeadEffect = Kit.Effect("bossmobDeadEffect");
 			raid.rubyObject = Kit.Prefab<CoinAnimation>("bossRubyObject", null, c => c.pointType = "ruby");
 			raid.meatObject = Kit.Prefab<CoinAnimation>("bossMeatObject", null, c => c.pointType = "meat");
 			raid.bossSliderSet = Kit.Obj("bossSliderSet", raid.transform);
-			raid.bossEnergySlider = Widget<UISlider>("bossEnergySlider", raid.bossSliderSet.transform);
-			raid.timeRemainSlider = Widget<UISlider>("timeRemainSlider", raid.bossSliderSet.transform);
-			raid.bossEnergyLabel = Widget<UILabel>("bossEnergyLabel", raid.bossSliderSet.transform);
-			raid.timeLabel = Widget<UILabel>("timeLabel", raid.transform);
-			raid.timeLabel2 = Widget<UILabel>("timeLabel2", nav.bossMobDefenseList.transform);
+			raid.bossEnergySlider = Kit.Widget<UISlider>("bossEnergySlider", raid.bossSliderSet.transform);
+			raid.timeRemainSlider = Kit.Widget<UISlider>("timeRemainSlider", raid.bossSliderSet.transform);
+			raid.bossEnergyLabel = Kit.Widget<UILabel>("bossEnergyLabel", raid.bossSliderSet.transform);
+			raid.timeLabel = Kit.Widget<UILabel>("timeLabel", raid.transform);
+			raid.timeLabel2 = Kit.Widget<UILabel>("timeLabel2", nav.bossMobDefenseList.transform);
 
 			BossDefenseListManager raidList = nav.bossMobDefenseList.AddComponent<BossDefenseListManager>();
-			raidList.gridObject = Widget<UIGrid>("bossMobGrid", nav.bossMobDefenseList.transform);
+			raidList.gridObject = Kit.Widget<UIGrid>("bossMobGrid", nav.bossMobDefenseList.transform);
 			raidList.bossMobListObject = Kit.Prefab<BossmobListItem>("bossMobListItem", "bossmoblistitem", item =>
 			{
-				item.bossMobSprite = Widget<UISprite>("bossMobSprite", item.transform);
-				item.bossKillLabel = Widget<UILabel>("bossKillLabel", item.transform);
+				item.bossMobSprite = Kit.Widget<UISprite>("bossMobSprite", item.transform);
+				item.bossKillLabel = Kit.Widget<UILabel>("bossKillLabel", item.transform);
 				item.bossCallBt = Kit.Panel("bossCallBt", item.transform);
-				item.bossCallCostLabel = Widget<UILabel>("bossCallCostLabel", item.bossCallBt.transform);
+				item.bossCallCostLabel = Kit.Widget<UILabel>("bossCallCostLabel", item.bossCallBt.transform);
 			});
 
 			nav.bossListUI = Kit.Panel("bossListUI", nav.transform);
 			BossListUiManager tabs = nav.bossListUI.AddComponent<BossListUiManager>();
-			tabs.btSprite_normalBoss = Widget<UISprite>("btSprite_normalBoss", nav.bossListUI.transform);
-			tabs.btSprite_crazyBoss = Widget<UISprite>("btSprite_crazyBoss", nav.bossListUI.transform);
-			tabs.btSprite_extreamBoss = Widget<UISprite>("btSprite_extreamBoss", nav.bossListUI.transform);
+			tabs.btSprite_normalBoss = Kit.Widget<UISprite>("btSprite_normalBoss", nav.bossListUI.transform);
+			tabs.btSprite_crazyBoss = Kit.Widget<UISprite>("btSprite_crazyBoss", nav.bossListUI.transform);
+			tabs.btSprite_extreamBoss = Kit.Widget<UISprite>("btSprite_extreamBoss", nav.bossListUI.transform);
 			GameObject[] sets = Kit.Many(3, n => Kit.Panel("bossListSet" + n, nav.bossListUI.transform));
 			tabs.bossListSet1 = sets[0];
 			tabs.bossListSet2 = sets[1];
@@ -55,12 +55,12 @@ namespace Play.Scenes
 			{
 				BossListItem item = Kit.Script<BossListItem>("bossListItem" + n, sets[(n - 1) / 18].transform);
 				item.bossListNum = n;
-				item.bossSprite = Widget<UISprite>("bossSprite", item.transform);
-				item.groundSprite = Widget<UISprite>("groundSprite", item.transform);
+				item.bossSprite = Kit.Widget<UISprite>("bossSprite", item.transform);
+				item.groundSprite = Kit.Widget<UISprite>("groundSprite", item.transform);
 			}
 			BossListManager warp = Kit.Script<BossListManager>("BossListManager", nav.bossListUI.transform);
 			warp.StageMovePop = Kit.Panel("StageMovePop", warp.transform);
-			warp.stageTargetLabel = Widget<UILabel>("stageTargetLabel", warp.StageMovePop.transform);
+			warp.stageTargetLabel = Kit.Widget<UILabel>("stageTargetLabel", warp.StageMovePop.transform);
 		}
 	}
 }

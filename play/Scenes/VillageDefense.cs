@@ -20,11 +20,11 @@ namespace Play.Scenes
 			Walls();
 
 			DefenseStageManager stage = Kit.Script<DefenseStageManager>("DefenseStageManager");
-			stage.bgSprite = Kit.Obj("bgSprite", stage.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			stage.bgSprite = Kit.Widget<tk2dSprite>("bgSprite", stage.transform);
 			stage.mentObject = Kit.Panel("mentObject", stage.transform);
-			stage.mentLabel = Kit.Obj("mentLabel", stage.mentObject.transform, typeof(UILabel)).GetComponent<UILabel>();
+			stage.mentLabel = Kit.Widget<UILabel>("mentLabel", stage.mentObject.transform);
 			stage.giftCheckPop = Kit.Panel("giftCheckPop", stage.transform);
-			stage.giftCheckLabel = Kit.Obj("giftCheckLabel", stage.giftCheckPop.transform, typeof(UILabel)).GetComponent<UILabel>();
+			stage.giftCheckLabel = Kit.Widget<UILabel>("giftCheckLabel", stage.giftCheckPop.transform);
 			stage.giftMonPrefabs = Kit.Prefab("giftMon", "gift", typeof(GiftmonManager), typeof(tk2dSprite), typeof(BoxCollider2D));
 
 			MonsterManager monsters = Kit.Script<MonsterManager>("MonsterManager");
@@ -39,7 +39,7 @@ namespace Play.Scenes
 			monsters.bossCharacterSet = Kit.Many(5, n => Monster<BossControl>("boss" + n, "mon", m => m.bossObjectNum = n));
 			monsters.finalBossCharacterSet = Kit.Many(18, n => Monster<FinalBossControl>("finalBoss" + n, "mon", m => m.bossObjectNum = n));
 			monsters.monsterAttackObject = Shot<MonsterAttack_Linear>("monsterAttack", null);
-			monsters.monsterDamageEffect = Kit.Many(2, n => Effect("monsterDamageEffect" + n));
+			monsters.monsterDamageEffect = Kit.Many(2, n => Kit.Effect("monsterDamageEffect" + n));
 			monsters.criticalIcon = Kit.Prefab("criticalIcon", null, typeof(CriticalAnimation), typeof(tk2dSprite));
 			monsters.rubyObject = Kit.Prefab<CoinAnimation>("rubyObject", null, c => c.pointType = "ruby");
 			monsters.meatObject = Kit.Prefab<CoinAnimation>("meatObject", null, c => c.pointType = "meat");
@@ -55,8 +55,8 @@ namespace Play.Scenes
 				ninja.GetComponent<tk2dSprite>().spriteName = "ninja" + n;
 				return ninja;
 			});
-			field.ninjaSpawnEffect = Effect("ninjaSpawnEffect");
-			field.ninjaEvolutionEffect = Effect("ninjaEvolutionEffect");
+			field.ninjaSpawnEffect = Kit.Effect("ninjaSpawnEffect");
+			field.ninjaEvolutionEffect = Kit.Effect("ninjaEvolutionEffect");
 			Kit.Script<NinjaSpawnManager>("NinjaSpawnManager");
 
 			NinjaDefenseManager team = Kit.Script<NinjaDefenseManager>("NinjaDefenseManager");
@@ -76,7 +76,7 @@ namespace Play.Scenes
 				return ninja;
 			});
 			team.ninjaAttackObject = new[] { Shot<NinjaAttack>("ninjaAttackParabola", null), Shot<NinjaAttack_Linear2>("ninjaAttackLinear", null) };
-			team.ninjaAttackEffect = Kit.Many(5, n => Effect("ninjaAttackEffect" + n));
+			team.ninjaAttackEffect = Kit.Many(5, n => Kit.Effect("ninjaAttackEffect" + n));
 			team.heroCharacterObject = Kit.Many(HeroCount, n =>
 			{
 				GameObject hero = Kit.Prefab("hero" + n, "hero_d", typeof(HeroControl), typeof(tk2dSprite), typeof(BoxCollider2D));
@@ -91,13 +91,13 @@ namespace Play.Scenes
 			team.heroAttackObject = Kit.Many(HeroCount, n => Shot<HeroAttackBasic>("heroAttack" + n, null));
 			team.heroSkillObject = new[] { Kit.Prefab<HeroSkill_Angel>("angelSkill", null) };
 			team.rocketSkillObject = Kit.Prefab<RocketEffect>("rocketSkill", null);
-			team.rocketSkillEffect = Kit.Many(2, n => Effect("rocketSkillEffect" + n));
+			team.rocketSkillEffect = Kit.Many(2, n => Kit.Effect("rocketSkillEffect" + n));
 			team.FireFallSkillObject = Explosion("FireFall");
 			team.WaterFallSkillObject = Explosion("WaterFall");
 			team.skillCutObject = Kit.Prefab("skillCut", null, typeof(HeroSkillCut), typeof(tk2dSprite));
 			team.skillBgObject = Kit.Prefab<HeroSkillBg>("skillBg", null);
-			team.skillEffectObject = Effect("skillEffect");
-			team.missEffectIcon = Effect("missEffectIcon");
+			team.skillEffectObject = Kit.Effect("skillEffect");
+			team.missEffectIcon = Kit.Effect("missEffectIcon");
 		}
 
 		/// <summary>The field's walls: trigger boxes just outside the area a ninja is dragged in (x -4..4, y -5..1.6),
@@ -133,11 +133,6 @@ namespace Play.Scenes
 			GameObject shot = Kit.Prefab(name, tag, typeof(T), typeof(tk2dSprite));
 			Kit.Fill(shot);
 			return shot;
-		}
-
-		static GameObject Effect(string name)
-		{
-			return Kit.Prefab(name, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite));
 		}
 
 		static GameObject Explosion(string clip)

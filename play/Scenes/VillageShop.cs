@@ -18,9 +18,9 @@ namespace Play.Scenes
 			Kit.Script<ShopManager>("ShopManager");
 			PlaySpeedManager speed = Kit.Script<PlaySpeedManager>("PlaySpeedManager", ui);
 			speed.speedUp2xSet = Kit.Panel("speedUp2xSet", speed.transform);
-			speed.speedUp2xLabel = Widget<UILabel>("speedUp2xLabel", speed.speedUp2xSet.transform);
+			speed.speedUp2xLabel = Kit.Widget<UILabel>("speedUp2xLabel", speed.speedUp2xSet.transform);
 			speed.speedUp3xSet = Kit.Panel("speedUp3xSet", speed.transform);
-			speed.speedUp3xLabel = Widget<UILabel>("speedUp3xLabel", speed.speedUp3xSet.transform);
+			speed.speedUp3xLabel = Kit.Widget<UILabel>("speedUp3xLabel", speed.speedUp3xSet.transform);
 			Kit.Script<UnityAdsManager>("UnityAdsManager", ui);
 			nav.shopManageUI = Kit.Panel("shopManageUI", nav.transform);
 			nav.shopManageUI.AddComponent<ShopUiManager>();
@@ -30,16 +30,16 @@ namespace Play.Scenes
 			nav.rankingManageUI = Kit.Panel("rankingManageUI", nav.transform);
 			RankingManager ranking = nav.rankingManageUI.AddComponent<RankingManager>();
 			ranking.tagMatchRankingUI = Kit.Panel("tagMatchRankingUI", ranking.transform);
-			ranking.gridObject_tagmatch = Widget<UIGrid>("gridObject_tagmatch", ranking.tagMatchRankingUI.transform);
+			ranking.gridObject_tagmatch = Kit.Widget<UIGrid>("gridObject_tagmatch", ranking.tagMatchRankingUI.transform);
 			ranking.rankingList_tagmatch = Kit.Prefab<HeroTagMatchRankingList>("rankingList_tagmatch", "rankinglistitem");
 			ranking.idefRankingUI = Kit.Panel("idefRankingUI", ranking.transform);
-			ranking.gridObject_idef = Widget<UIGrid>("gridObject_idef", ranking.idefRankingUI.transform);
+			ranking.gridObject_idef = Kit.Widget<UIGrid>("gridObject_idef", ranking.idefRankingUI.transform);
 			ranking.rankingList_idef = Kit.Prefab<IdefRankingList>("rankingList_idef", "rankinglistitem");
 			ranking.teamBattleRankingUI = Kit.Panel("teamBattleRankingUI", ranking.transform);
-			ranking.gridObject_team = Widget<UIGrid>("gridObject_team", ranking.teamBattleRankingUI.transform);
+			ranking.gridObject_team = Kit.Widget<UIGrid>("gridObject_team", ranking.teamBattleRankingUI.transform);
 			ranking.rankingList_team = Kit.Prefab<BattleRankingList>("rankingList_team", "rankinglistitem");
 			ranking.defenseRankingUI = Kit.Panel("defenseRankingUI", ranking.transform);
-			ranking.gridObject_defense = Widget<UIGrid>("gridObject_defense", ranking.defenseRankingUI.transform);
+			ranking.gridObject_defense = Kit.Widget<UIGrid>("gridObject_defense", ranking.defenseRankingUI.transform);
 			ranking.rankingList_defense = Kit.Prefab<DefenseRankingList>("rankingList_defense", "rankinglistitem");
 		}
 	}

@@ -13,17 +13,17 @@ namespace Play.Scenes
 			NavigationManager nav = GameObject.Find("NavigationManager").GetComponent<NavigationManager>();
 			SkillManager skills = Kit.Script<SkillManager>("SkillManager", ui);
 			skills.autoSpawnObject = Kit.Panel("autoSpawnObject", skills.transform);
-			skills.autoSpawnSprite = Widget<UISprite>("autoSpawnSprite", skills.autoSpawnObject.transform);
-			skills.autoSpawnSlider = Widget<UISlider>("autoSpawnSlider", skills.autoSpawnObject.transform);
+			skills.autoSpawnSprite = Kit.Widget<UISprite>("autoSpawnSprite", skills.autoSpawnObject.transform);
+			skills.autoSpawnSlider = Kit.Widget<UISlider>("autoSpawnSlider", skills.autoSpawnObject.transform);
 			skills.autoEvolutionObject = Kit.Panel("autoEvolutionObject", skills.transform);
-			skills.autoEvolutionSprite = Widget<UISprite>("autoEvolutionSprite", skills.autoEvolutionObject.transform);
-			skills.autoEvolutionSlider = Widget<UISlider>("autoEvolutionSlider", skills.autoEvolutionObject.transform);
+			skills.autoEvolutionSprite = Kit.Widget<UISprite>("autoEvolutionSprite", skills.autoEvolutionObject.transform);
+			skills.autoEvolutionSlider = Kit.Widget<UISlider>("autoEvolutionSlider", skills.autoEvolutionObject.transform);
 			skills.autoRubyObject = Kit.Panel("autoRubyObject", skills.transform);
-			skills.autoRubySlider = Widget<UISlider>("autoRubySlider", skills.autoRubyObject.transform);
+			skills.autoRubySlider = Kit.Widget<UISlider>("autoRubySlider", skills.autoRubyObject.transform);
 			skills.autoGetSet = Kit.Panel("autoGetSet", skills.transform);
-			skills.timeLabel = Widget<UILabel>("timeLabel", skills.autoGetSet.transform);
+			skills.timeLabel = Kit.Widget<UILabel>("timeLabel", skills.autoGetSet.transform);
 			skills.autoRubyReward = Kit.Prefab("rewardRuby", "reward_ruby", typeof(RewardRuby), typeof(BoxCollider2D));
-			skills.skillLevelUpEffect = Effect("skillLevelUpEffect");
+			skills.skillLevelUpEffect = Kit.Effect("skillLevelUpEffect");
 
 			nav.skillManageUI = Kit.Panel("skillManageUI", nav.transform);
 			for (int i = 0; i < SkillNames.Length; i++)
@@ -33,28 +33,24 @@ namespace Play.Scenes
 				row.skillName = SkillNames[i];
 				row.costType = i < 4 ? "gold" : "ruby";
 				row.skillNumDataType = SkillNames[i] == "cooltime" ? "float" : "int";
-				row.skillStatLabel = Widget<UILabel>("skillStatLabel", row.transform);
+				row.skillStatLabel = Kit.Widget<UILabel>("skillStatLabel", row.transform);
 				row.levelUpBt = Kit.Obj("levelUpBt", row.transform);
-				row.costIcon = Widget<UISprite>("costIcon", row.levelUpBt.transform);
-				row.skillLevelUpCostLabel = Widget<UILabel>("skillLevelUpCostLabel", row.levelUpBt.transform);
+				row.costIcon = Kit.Widget<UISprite>("costIcon", row.levelUpBt.transform);
+				row.skillLevelUpCostLabel = Kit.Widget<UILabel>("skillLevelUpCostLabel", row.levelUpBt.transform);
 			}
 			SkillListItem_Once moveItem = Kit.Script<SkillListItem_Once>("skillItem_move", nav.skillManageUI.transform);
 			moveItem.purchaseBt = Kit.Obj("purchaseBt", moveItem.transform);
-			moveItem.priceLabel = Widget<UILabel>("priceLabel", moveItem.purchaseBt.transform);
+			moveItem.priceLabel = Kit.Widget<UILabel>("priceLabel", moveItem.purchaseBt.transform);
 			moveItem.itemPriceNum = 300;
 			moveItem.purchsePointType = "ruby";
 			moveItem.activateDataName = "moveSkillActivate";
 
 			MoveManager move = Kit.Script<MoveManager>("MoveManager", ui);
 			move.iconMoveController = Kit.Panel("iconMoveController", move.transform);
-			move.iconSprite = Widget<UISprite>("iconSprite", move.iconMoveController.transform);
-			move.iconConditionLabel = Widget<UILabel>("iconConditionLabel", move.iconMoveController.transform);
+			move.iconSprite = Kit.Widget<UISprite>("iconSprite", move.iconMoveController.transform);
+			move.iconConditionLabel = Kit.Widget<UILabel>("iconConditionLabel", move.iconMoveController.transform);
 		}
 
 		/// <summary>An active child object carrying one NGUI widget (label, sprite, slider, grid).</summary>
-		static T Widget<T>(string name, Transform parent) where T : Component
-		{
-			return Kit.Obj(name, parent, typeof(T)).GetComponent<T>();
-		}
 	}
 }
