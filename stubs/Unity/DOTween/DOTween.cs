@@ -10,16 +10,15 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 	public enum Ease { Unset, Linear, InCubic, OutCubic, InOutCubic, InOutCirc, OutCirc, InOutFlash, OutFlash, InOutQuad, InOutQuint, OutBounce }
-	public enum LoopType { Restart, Yoyo, Incremental }
+	public enum LoopType { Restart, Yoyo }
 	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
 	public class Tween
 	{
 		internal object id;
-		internal bool playing = true, killed;
+		internal bool playing = true;
 		public void Play() { playing = true; }
 		public void Pause() { playing = false; }
-		public void Kill() { killed = true; }
 	}
 
 	public class Tweener : Tween
@@ -36,7 +35,7 @@ namespace DG.Tweening
 
 		internal bool Update()
 		{
-			if (killed || target == null) return false;
+			if (target == null) return false;
 			if (!playing) return true;
 			if (!started)
 			{
@@ -57,7 +56,6 @@ namespace DG.Tweening
 			if (loops < 0 || loopsDone < loops)
 			{
 				elapsed = 0f;
-				if (loopType == LoopType.Incremental) { Vector3 d = end - start; start = end; end += d; }
 				return true;
 			}
 			onComplete?.Invoke();
@@ -104,7 +102,6 @@ namespace DG.Tweening
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 		public static T SetRelative<T>(this T t) where T : Tween { return t.SetRelative(true); }
 		public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { ((Tweener)(Tween)t).relative = isRelative; return t; }
-		public static T SetLoops<T>(this T t, int loops) where T : Tween { return t.SetLoops(loops, LoopType.Restart); }
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { Tweener w = (Tweener)(Tween)t; w.loops = loops; w.loopType = loopType; return t; }
 		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { ((Tweener)(Tween)t).unscaled = isIndependentUpdate; return t; }
 		public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }

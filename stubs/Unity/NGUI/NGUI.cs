@@ -2,18 +2,12 @@
 // sliders and inputs their value; UIGrid.Reposition lays its children out in a column.
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
-{
-	public Color color = Color.white;
-	public float alpha = 1f;
-}
-
-public class UILabel : UIWidget
+public class UILabel : MonoBehaviour
 {
 	public string text = "";
 }
 
-public class UISprite : UIWidget
+public class UISprite : MonoBehaviour
 {
 	public string spriteName = "";
 }

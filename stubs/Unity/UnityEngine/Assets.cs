@@ -28,12 +28,11 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute, isPlaying;
-		public float volume = 1f;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = clip != null; }
+		public bool loop, mute;
+		public void Play() { }
+		public void Stop() { }
+		public void Pause() { }
+		public void UnPause() { }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 

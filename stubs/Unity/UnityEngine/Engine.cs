@@ -71,19 +71,19 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance(FrameTime);
-			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToArray()) StartBehaviour(b);
-			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "Update");   // never before its Start, as in Unity
+			MonoBehaviour[] live = Behaviours();
+			foreach (MonoBehaviour b in live) if (!b.started) StartBehaviour(b);
+			foreach (MonoBehaviour b in live) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "Update");   // never before its Start, as in Unity
 			RunInvokes();
 			RunCoroutines();
 			Tick?.Invoke();
-			foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "LateUpdate");
 			Physics();
 			EndOfFrame();
 			Input.EndFrame();
 			PlayerPrefs.Flush();
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours()
+		static MonoBehaviour[] Behaviours()
 		{
 			return objects.Where(o => o.InScene && o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToArray();
 		}
@@ -231,7 +231,6 @@ namespace UnityEngine
 		{
 			if (wait is float until) return !Time.Reached(until, false);
 			if (wait is Coroutine other) return !other.done;
-			if (wait is WWW www) return !www.isDone;
 			if (wait is CustomYieldInstruction custom) return custom.keepWaiting;
 			return false;
 		}
@@ -245,7 +244,7 @@ namespace UnityEngine
 				IEnumerator top = c.stack.Peek();
 				bool more;
 				try { more = top.MoveNext(); }
-				catch (Exception e) { Report(e, c.owner, "coroutine"); more = false; c.stack.Clear(); break; }
+				catch (Exception e) { Report(e, c.owner, "coroutine"); c.stack.Clear(); break; }
 				if (!more) { c.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is WaitForSeconds w) { c.waitingFor = Time.time + w.seconds; return; }
@@ -266,10 +265,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == (object)owner && i.method == method);
 		}
 		static void RunInvokes()
 		{
@@ -353,8 +348,13 @@ namespace UnityEngine
 			Console.Error.WriteLine(text);
 		}
 
-		/// <summary>Host: the active root objects of the scene, and every object made so far (prefabs too).</summary>
+		/// <summary>Host: whether a script on the object has the method, taking one argument or none, as SendMessage would call it.</summary>
+		public static bool Receives(GameObject go, string method, bool withArg)
+		{
+			return go.components.OfType<MonoBehaviour>().Any(m => FindMethod(m.GetType(), method, withArg)?.GetParameters().Length == (withArg ? 1 : 0));
+		}
+
+		/// <summary>Host: the active root objects of the scene.</summary>
 		public static IEnumerable<GameObject> Roots() { return Objects.Where(o => o.transform.parent == null && o.activeSelf); }
-		public static IReadOnlyList<GameObject> AllObjects { get { return objects; } }
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float unscaledTime { get { return (float)unscaled; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static int frameCount { get; private set; }
 		internal static void Reset() { timeScale = 1f; scaled = unscaled = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; }
 		internal static void Advance(float step)
@@ -38,13 +37,11 @@ namespace UnityEngine
 		/// <summary>Host: a key press seen by GetKeyDown during the next frame.</summary>
 		public static void PressKey(KeyCode key) { pressed.Add(key); }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return false; }
 		internal static void EndFrame() { pressed.Clear(); }
 		internal static void Reset() { pressed.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
 
 	public static class Application
 	{
@@ -53,8 +50,6 @@ namespace UnityEngine
 		{
 			get { return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
 		}
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string version { get { return "1.0"; } }
 		public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
 		public static void Quit() { PlayerPrefs.Save(); Engine.OnQuit(); }
 	}
@@ -64,20 +59,16 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static int width { get { return 720; } }
-		public static int height { get { return 1280; } }
 	}
 
 	public static class SystemInfo
 	{
 		public static string operatingSystem { get { return "Android OS (stand-in)"; } }
-		public static string deviceUniqueIdentifier { get { return AndroidJavaClass.AndroidId; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); Engine.Errors.Add(Convert.ToString(message)); }
 	}
 

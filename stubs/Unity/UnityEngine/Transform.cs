@@ -21,8 +21,6 @@ namespace UnityEngine
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
@@ -52,23 +50,8 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
-		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentTransform) if (t == other) return true; return false; }
 
-		public void Translate(Vector3 translation) { localPosition += translation; }
-		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
-		public void Rotate(Vector3 euler) { eulerAngles += euler; }
-		public void Rotate(float x, float y, float z) { eulerAngles += new Vector3(x, y, z); }
 
-		public new T GetComponentInChildren<T>()
-		{
-			foreach (Transform t in Walk()) { if (!t.gameObject.activeInHierarchy) continue; T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
-		}
-		public new T[] GetComponentsInChildren<T>()
-		{
-			return Walk().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
-		}
 		internal IEnumerable<Transform> Walk()
 		{
 			yield return this;

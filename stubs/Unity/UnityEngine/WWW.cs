@@ -14,9 +14,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
-		public byte[] bytes { get; private set; } = new byte[0];
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form)
@@ -31,8 +28,7 @@ namespace UnityEngine
 				HttpResponseMessage response = form == null
 					? client.GetAsync(target).GetAwaiter().GetResult()
 					: client.PostAsync(target, new FormUrlEncodedContent(form.fields)).GetAwaiter().GetResult();
-				bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-				text = System.Text.Encoding.UTF8.GetString(bytes);
+				text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
 			catch (Exception e) { error = e.Message; }
@@ -52,16 +48,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-	}
-
 	/// <summary>Loads a scene at the end of the frame through the host's scene builders.</summary>
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 	}
 }
 

@@ -7,7 +7,6 @@ public class tk2dSprite : MonoBehaviour
 {
 	public string spriteName = "";
 	public Vector3 scale = Vector3.one;
-	public Color color = Color.white;
 	public void SetSprite(string name) { spriteName = name; }
 }
 
@@ -23,8 +22,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	tk2dSpriteAnimationClip current;
 	float endTime;
 
-	public bool Playing { get { return current != null; } }
-	public tk2dSpriteAnimationClip CurrentClip { get { return current; } }
 
 	public void Play(string name)
 	{
