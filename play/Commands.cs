@@ -2,7 +2,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -56,17 +55,8 @@ namespace Play
 		public static string Press(GameObject go, string method, string arg)
 		{
 			object value = arg == null ? null : int.TryParse(arg, out int i) ? (object)i : arg;
-			bool found = false;
-			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
-			{
-				MethodInfo mi = m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, value == null ? Type.EmptyTypes : new[] { value.GetType() }, null)
-					?? m.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (value == null ? 0 : 1));
-				if (mi == null) continue;
-				found = true;
-				go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-				break;
-			}
-			if (!found) return "no method " + method + " on " + go.name + "\n";
+			if (!Engine.Receives(go, method, value != null)) return "no method " + method + " on " + go.name + "\n";
+			go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
 			Engine.Step();
 			return "";
 		}
@@ -75,7 +65,7 @@ namespace Play
 		public static string Tap(GameObject go)
 		{
 			Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
-			if (Has(go, "OnMouseDown") || Has(go, "OnMouseUp"))
+			if (Engine.Receives(go, "OnMouseDown", false) || Engine.Receives(go, "OnMouseUp", false))
 			{
 				go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 				go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
@@ -95,11 +85,6 @@ namespace Play
 			go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
 			Engine.Step();
 			return "";
-		}
-
-		static bool Has(GameObject go, string method)
-		{
-			return go.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
 		}
 
 		/// <summary>The scene name, then each active object under PATH (or every root) with its label text, sprite name or value.</summary>

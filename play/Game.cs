@@ -9,20 +9,30 @@ namespace Play
 		public static void Boot()
 		{
 			Engine.Reset();
-			Engine.Scenes["Village"] = Scenes.Village.Build;
-			Engine.Scenes["ID_lounge"] = Scenes.InfiniteLounge.Build;
-			Engine.Scenes["ID_battle"] = Scenes.InfiniteBattle.Build;
-			Engine.Scenes["Pvp_lounge"] = Scenes.PvpLounge.Build;
-			Engine.Scenes["Pvp_battle"] = Scenes.PvpBattle.Build;
-			Engine.Scenes["NinjaDungeon"] = Scenes.NinjaDungeon.Build;
-			Engine.Scenes["TagMatch_lounge"] = Scenes.TagMatchLounge.Build;
+			Scene("Village", Scenes.Village.Build);
+			Scene("ID_lounge", Scenes.InfiniteLounge.Build);
+			Scene("ID_battle", Scenes.InfiniteBattle.Build);
+			Scene("Pvp_lounge", Scenes.PvpLounge.Build);
+			Scene("Pvp_battle", Scenes.PvpBattle.Build);
+			Scene("NinjaDungeon", Scenes.NinjaDungeon.Build);
+			Scene("TagMatch_lounge", Scenes.TagMatchLounge.Build);
 			Engine.ActiveScene = "Village";
 			Engine.Build(() =>
 			{
 				Persistent();
-				Scenes.Village.Build();
+				Engine.Scenes["Village"]();
 			});
 			Engine.Step();
+		}
+
+		/// <summary>A scene: what its builder makes, then blank placeholders for every reference it leaves empty.</summary>
+		static void Scene(string name, System.Action build)
+		{
+			Engine.Scenes[name] = () =>
+			{
+				build();
+				foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
+			};
 		}
 
 		/// <summary>The managers kept across scenes, in the order their Awake and Start read each other.</summary>
@@ -38,8 +48,6 @@ namespace Play
 			GameObject.Find("SoundManager").AddComponent<SoundManager>().damageSound_pvp = new[] { new AudioClip { name = "damageSound_pvp1" }, new AudioClip { name = "damageSound_pvp2" }, new AudioClip { name = "damageSound_pvp3" }, new AudioClip { name = "damageSound_pvp4" }, new AudioClip { name = "damageSound_pvp5" } };
 			Kit.Script<SoulManager>("SoulManager").maxSoulDataNum = 120;
 			Kit.Script<NinjaInfoManager>("NinjaInfoManager").magicFinalStat = new int[7];
-			foreach (string name in new[] { "StatController", "CsvLoader", "CoinManager", "BgmManager", "SoundManager", "SoulManager", "NinjaInfoManager" })
-				Kit.Fill(GameObject.Find(name));
 		}
 	}
 }

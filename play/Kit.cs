@@ -24,7 +24,7 @@ namespace Play
 			return Obj(name, parent).AddComponent<T>();
 		}
 
-		/// <summary>A prefab (outside the scene) with a tag and components; its own scripts' references get placeholders.</summary>
+		/// <summary>A prefab (outside the scene) with a tag and components.</summary>
 		public static GameObject Prefab(string name, string tag, params Type[] components)
 		{
 			GameObject go = new GameObject(name);
@@ -34,6 +34,7 @@ namespace Play
 			return go;
 		}
 
+		/// <summary>A prefab carrying one script, set as given; its references then get placeholders.</summary>
 		public static GameObject Prefab<T>(string name, string tag, Action<T> set = null) where T : Component
 		{
 			GameObject go = Prefab(name, tag, typeof(T));
@@ -72,24 +73,21 @@ namespace Play
 		/// A placeholder GameObject starts inactive (panels, popups); a placeholder component active.</summary>
 		public static void Fill(GameObject root)
 		{
-			foreach (Transform t in root.transform.Cast<Transform>().Prepend(root.transform).ToArray())
+			Transform[] children = root.transform.Cast<Transform>().ToArray();
+			foreach (Component c in root.GetComponents<Component>())
 			{
-				if (t != root.transform) { Fill(t.gameObject); continue; }
-				foreach (Component c in root.GetComponents<Component>())
+				for (Type type = c.GetType(); type != null && type.Assembly == typeof(NavigationManager).Assembly; type = type.BaseType)
 				{
-					if (c.GetType().Assembly != typeof(NavigationManager).Assembly) continue;
-					for (Type type = c.GetType(); type != null && type.Assembly == typeof(NavigationManager).Assembly; type = type.BaseType)
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						{
-							if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-							if (f.GetValue(c) is UnityEngine.Object existing && existing != null) continue;
-							object placeholder = Placeholder(f.FieldType, f.Name, root.transform);
-							if (placeholder != null) f.SetValue(c, placeholder);
-						}
+						if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+						if (f.GetValue(c) is UnityEngine.Object existing && existing != null) continue;
+						object placeholder = Placeholder(f.FieldType, f.Name, root.transform);
+						if (placeholder != null) f.SetValue(c, placeholder);
 					}
 				}
 			}
+			foreach (Transform child in children) Fill(child.gameObject);
 		}
 
 		static object Placeholder(Type type, string name, Transform parent)

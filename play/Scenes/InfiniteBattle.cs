@@ -8,9 +8,6 @@ namespace Play.Scenes
 {
 	public static class InfiniteBattle
 	{
-		static readonly string[] ParabolaSprites = { "bomb", "burger", "music", "rocket", "vball", "bball" };
-		static readonly string[] LinearSprites = { "sword_blue", "sword_pink", "shuriken", "circle" };
-
 		public static void Build()
 		{
 			Transform ui = Kit.Obj("UI Root").transform;
@@ -29,7 +26,7 @@ namespace Play.Scenes
 			{
 				c.ninjaIdNum = n;
 				c.attackActionType = n % 2 == 1 ? "parabola" : "linear";
-				c.attackSpriteType = n % 2 == 1 ? ParabolaSprites[(n / 2) % ParabolaSprites.Length] : LinearSprites[(n / 2) % LinearSprites.Length];
+				c.attackSpriteType = n % 2 == 1 ? Village.ParabolaSprites[(n / 2) % Village.ParabolaSprites.Length] : Village.LinearSprites[(n / 2) % Village.LinearSprites.Length];
 				c.attackTargetType = n % 4 == 0 ? "randomAttack" : "frontAttack";
 				c.ninjaType = n % 3 == 0 ? "flip" : "basic";
 			}, "ninja" + n));
@@ -62,8 +59,6 @@ namespace Play.Scenes
 			}, null));
 			monsters.monsterAttackObject = Unit<Id_MonsterAttack_Linear>("monsterAttack", null, null);
 			monsters.monsterDamageEffect = Kit.Effect("monsterDamageEffect");
-
-			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 
 		/// <summary>A field prefab: its script, a tk2d sprite (named when given), any other components; its fields set, then placeholders.</summary>

@@ -25,8 +25,6 @@ namespace Play.Scenes
 			server.myRankingNumLabel = Kit.Widget<UILabel>("myRankingNumLabel", lounge.contents_Ranking.transform);
 			server.rankingListItem = Kit.Prefab<Id_RankingListItem>("rankingListItem", null);
 			server.rankerInfo = new string[0];   // a serialized public array is empty, never null, until a ranking reply fills it
-
-			Kit.Fill(ui.gameObject);
 		}
 	}
 }

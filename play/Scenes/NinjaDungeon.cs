@@ -28,7 +28,7 @@ namespace Play.Scenes
 			dungeon.attackObject_Parabola = Shot<DungeonAttackParabola>("attackObject_Parabola");
 			dungeon.attackObject_Linear = Shot<DungeonAttackLinear>("attackObject_Linear");
 			dungeon.heroAttackObject = Kit.Many(4, n => Shot<DungeonHeroAttack>("heroAttack" + n));
-			dungeon.damagaEffect = Kit.Many(5, n => Kit.Prefab("damagaEffect" + n, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite)));
+			dungeon.damagaEffect = Kit.Many(5, n => Kit.Effect("damagaEffect" + n));
 
 			GameObject hero = Kit.Obj("dungeonHero", null, typeof(DungeonHeroControl), typeof(tk2dSprite));
 			hero.tag = "dungeonhero";
@@ -36,7 +36,6 @@ namespace Play.Scenes
 			GameObject ninja = Kit.Obj("dungeonNinja", null, typeof(DungeonNinjaControl), typeof(tk2dSprite));
 			ninja.tag = "dungeonninja";
 			ninja.transform.position = new Vector3(2f, 0f, 0f);
-			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 
 		static GameObject Shot<T>(string name) where T : Component

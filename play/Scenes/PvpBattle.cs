@@ -19,10 +19,9 @@ namespace Play.Scenes
 			battle.oppTeamSlotSet = SlotSet<OppSlotItem>("oppTeamSlotSet", "oppteamslot", (s, n) => s.slotNum = n);
 			battle.attackObject_Linear = Kit.Prefab("attackObject_Linear", null, typeof(BattleAttackLinear), typeof(tk2dSprite));
 			battle.attackObject_Parabola = Kit.Prefab("attackObject_Parabola", null, typeof(BattleAttackParabola), typeof(tk2dSprite));
-			battle.damagaEffect = Kit.Many(5, n => Kit.Prefab("damagaEffect" + n, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite)));
+			battle.damagaEffect = Kit.Many(5, n => Kit.Effect("damagaEffect" + n));
 			battle.resultPopUpObject = Kit.Panel("resultPopUpObject", battle.transform);
 			battle.resultPopUpObject.AddComponent<BattleResultPop>();
-			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 
 		/// <summary>A fighting ninja: its control script, a sprite, and (by Fill) its energy bar.</summary>

@@ -11,14 +11,13 @@ namespace Play.Scenes
 		{
 			Transform ui = Kit.Obj("UI Root").transform;
 			TeamBattleLounge lounge = Kit.Script<TeamBattleLounge>("TeamBattleLounge", ui);
-			lounge.ninjaListSprite = Kit.Many(10, n => Kit.Obj("ninjaListSprite" + n, lounge.transform, typeof(UISprite))).Select(go => go.GetComponent<UISprite>()).ToArray();
+			lounge.ninjaListSprite = Enumerable.Range(1, 10).Select(n => Kit.Widget<UISprite>("ninjaListSprite" + n, lounge.transform)).ToArray();
 			lounge.contents_Ranking = Kit.Obj("contents_Ranking", lounge.transform);
 			lounge.contents_Guide = Kit.Panel("contents_Guide", lounge.transform);
 
 			BattleServerManager server = Kit.Script<BattleServerManager>("BattleServerManager", ui);
 			server.gridObject = Kit.Widget<UIGrid>("rankingGrid", lounge.contents_Ranking.transform);
 			server.rankingListItem = Kit.Prefab<TeamBattleRankingList>("rankingListItem", null);
-			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 	}
 }

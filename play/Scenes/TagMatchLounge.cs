@@ -10,10 +10,9 @@ namespace Play.Scenes
 		{
 			Transform ui = Kit.Obj("UI Root").transform;
 			TagMatchManager match = Kit.Script<TagMatchManager>("TagMatchManager");
-			match.damagaEffect = Kit.Many(2, n => Kit.Prefab("damagaEffect" + n, null, typeof(EffectsInstantiate), typeof(MeshRenderer), typeof(tk2dSprite)));
+			match.damagaEffect = Kit.Many(2, n => Kit.Effect("damagaEffect" + n));
 			for (int n = 1; n <= Village.HeroCount; n++)
 				Kit.Script<TagMatchHeroList>("tagMatchHero" + n, ui).myHeroNum = n;
-			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 	}
 }

@@ -19,7 +19,6 @@ namespace Play.Scenes
 			Skills(ui);
 			Bosses(ui);
 			Shop(ui);
-			foreach (GameObject root in Engine.Roots()) Kit.Fill(root);
 		}
 
 		/// <summary>NavigationManager with its labels, icons and panels; settings, gallery and tutorial.</summary>

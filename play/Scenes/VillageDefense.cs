@@ -7,8 +7,8 @@ namespace Play.Scenes
 {
 	public static partial class Village
 	{
-		static readonly string[] ParabolaSprites = { "bomb", "burger", "music", "rocket", "vball", "bball" };
-		static readonly string[] LinearSprites = { "sword_blue", "sword_pink", "shuriken", "circle" };
+		internal static readonly string[] ParabolaSprites = { "bomb", "burger", "music", "rocket", "vball", "bball" };
+		internal static readonly string[] LinearSprites = { "sword_blue", "sword_pink", "shuriken", "circle" };
 
 		static void Defense()
 		{

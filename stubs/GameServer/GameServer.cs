@@ -10,7 +10,6 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 public class GameServer
@@ -79,8 +78,6 @@ public class GameServer
         foreach (string line in DataLines("blacklist.txt")) blacklist.Add(line);
     }
 
-    public int Port { get { return port; } }
-
     public void Start()
     {
         listener = new HttpListener();
@@ -128,13 +125,12 @@ public class GameServer
     void Handle(HttpListenerContext ctx)
     {
         string raw = ctx.Request.RawUrl ?? "/";
-        if (raw.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || raw.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-            raw = new Uri(raw).PathAndQuery;
         int q = raw.IndexOf('?');
         string path = WebUtility.UrlDecode(q < 0 ? raw : raw.Substring(0, q));
         Dictionary<string, string> f = new Dictionary<string, string>(StringComparer.Ordinal);
         ParseUrlEncoded(q < 0 ? "" : raw.Substring(q + 1), f);
-        if (ctx.Request.HasEntityBody) ReadForm(ctx.Request, f);
+        if (ctx.Request.HasEntityBody)
+            using (StreamReader body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) ParseUrlEncoded(body.ReadToEnd(), f);
         string text;
         lock (users) text = Answer(path, f);
         if (text == null) Reply(ctx, 404, "unknown request");
@@ -151,15 +147,6 @@ public class GameServer
         ctx.Response.Close();
     }
 
-    static void ReadForm(HttpListenerRequest request, Dictionary<string, string> f)
-    {
-        byte[] body;
-        using (MemoryStream ms = new MemoryStream()) { request.InputStream.CopyTo(ms); body = ms.ToArray(); }
-        string type = request.ContentType ?? "";
-        if (type.StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase)) ParseMultipart(body, type, f);
-        else ParseUrlEncoded(Encoding.UTF8.GetString(body), f);
-    }
-
     // a=b&c=d, decoded as PHP does (+ is a space); the last of a repeated name wins.
     static void ParseUrlEncoded(string s, Dictionary<string, string> f)
     {
@@ -169,30 +156,6 @@ public class GameServer
             int eq = pair.IndexOf('=');
             string name = WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq));
             f[name] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
-        }
-    }
-
-    static readonly Regex PartName = new Regex("\\bname=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-
-    static void ParseMultipart(byte[] body, string contentType, Dictionary<string, string> f)
-    {
-        string boundary = null;
-        foreach (string part in contentType.Split(';'))
-        {
-            string p = part.Trim();
-            if (p.StartsWith("boundary=", StringComparison.OrdinalIgnoreCase)) boundary = p.Substring(9).Trim('"');
-        }
-        if (string.IsNullOrEmpty(boundary)) return;
-        string text = Encoding.UTF8.GetString(body);
-        foreach (string section in text.Split(new[] { "--" + boundary }, StringSplitOptions.None))
-        {
-            int headEnd = section.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-            if (headEnd < 0) continue;
-            Match m = PartName.Match(section.Substring(0, headEnd));
-            if (!m.Success) continue;
-            string value = section.Substring(headEnd + 4);
-            if (value.EndsWith("\r\n")) value = value.Substring(0, value.Length - 2);
-            f[m.Groups[1].Value] = value;
         }
     }
 
