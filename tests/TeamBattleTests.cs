@@ -138,10 +138,11 @@ public class TeamBattleTests : GameTest, IDisposable
 	public void PlayForGoldCostsFiftyThousand()
 	{
 		AliceThenBob();
+		long before = CoinManager.Instance.Coins;   // a kill in the Village before entering may have paid some gold
 		Do("press TeamBattleLounge PlayBattle");
 		Wait(2.5f);
 		Assert.Equal("Pvp_battle", Engine.ActiveScene);
-		Assert.Equal(50000, CoinManager.Instance.Coins);
+		Assert.Equal(before - 50000, CoinManager.Instance.Coins);
 		Assert.Empty(Engine.Errors);
 	}
 
