@@ -123,6 +123,7 @@ public class TeamBattleTests : GameTest, IDisposable
 	public void PlayForFreeLoadsTheBattleAfterTwoSeconds()
 	{
 		AliceThenBob();
+		long before = CoinManager.Instance.Coins;
 		Do("press TeamBattleLounge PlayBattleForFree");
 		Wait(1.5f);
 		Assert.Equal("Pvp_lounge", Engine.ActiveScene);
@@ -130,7 +131,7 @@ public class TeamBattleTests : GameTest, IDisposable
 		Assert.Equal("Pvp_battle", Engine.ActiveScene);
 		Assert.Equal(1, NinjaInfoManager.Instance.nowRoundNum);
 		Assert.Equal("Alice", Label("oppTeamNameLabelTop"));
-		Assert.Equal(100000, CoinManager.Instance.Coins);
+		Assert.Equal(before, CoinManager.Instance.Coins);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -153,10 +154,11 @@ public class TeamBattleTests : GameTest, IDisposable
 		StartPlayer("alice", 1);
 		CoinManager.Instance.RemoveCoins(60000);
 		EnterTeamBattle("Alice");
+		long before = CoinManager.Instance.Coins;   // under 50,000 (a Village kill may have paid a little)
 		Do("press TeamBattleLounge PlayBattle");
 		Wait(3f);
 		Assert.Equal("Pvp_lounge", Engine.ActiveScene);
-		Assert.Equal(40000, CoinManager.Instance.Coins);
+		Assert.Equal(before, CoinManager.Instance.Coins);
 	}
 
 	// ---- jobs 7, 8, 9: auto play, tabs, leaving
