@@ -56,6 +56,7 @@ namespace Play
 		{
 			object value = arg == null ? null : int.TryParse(arg, out int i) ? (object)i : arg;
 			if (!Engine.Receives(go, method, value != null)) return "no method " + method + " on " + go.name + "\n";
+			Engine.StartPending();
 			go.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
 			Engine.Step();
 			return "";
@@ -64,6 +65,7 @@ namespace Play
 		/// <summary>A tap on a world object: OnMouseDown and OnMouseUp, or NGUI's OnClick.</summary>
 		public static string Tap(GameObject go)
 		{
+			Engine.StartPending();
 			Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
 			if (Engine.Receives(go, "OnMouseDown", false) || Engine.Receives(go, "OnMouseUp", false))
 			{
@@ -77,6 +79,7 @@ namespace Play
 
 		public static string Drag(GameObject go, float x, float y)
 		{
+			Engine.StartPending();
 			Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
 			go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
 			Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0f));

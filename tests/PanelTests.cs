@@ -27,11 +27,11 @@ public class PanelTests : PanelTest
 	{
 		Start();
 		Do("press NavigationManager NinjaManageUiOpen");
-		Wait(2);
-		Assert.Equal(50, Count("NinjaListItem(Clone)"));
-		Do("press NinjaListItem(Clone)#1 NinjaDatailViewAction");
+		Do("press NinjaListItem(Clone)#1 NinjaDatailViewAction");   // straight away: the new item's Start runs before the tap reaches it
 		Assert.Equal("Ninja 1", Label("NinjaManage/ninjaNameLabel"));
 		Assert.Equal("2", Label("NinjaManage/ninjaLevelNum"));
+		Wait(2);
+		Assert.Equal(50, Count("NinjaListItem(Clone)"));
 		long gold = CoinManager.Instance.Coins;
 		Do("press NinjaManage AttackLevelUpAction");
 		Do("press NinjaManage AttackLevelUpAction");

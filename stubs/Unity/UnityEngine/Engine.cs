@@ -57,8 +57,9 @@ namespace UnityEngine
 
 		public static void LoadScene(string name)
 		{
-			if (!Scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
-			pendingScene = name;
+			string scene = Scenes.Keys.FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));   // Unity matches scene names ignoring case
+			if (scene == null) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
+			pendingScene = scene;
 		}
 
 		/// <summary>Runs the game for the given seconds of unscaled time, one frame at a time.</summary>
@@ -71,8 +72,8 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance(FrameTime);
+			StartPending();
 			MonoBehaviour[] live = Behaviours();
-			foreach (MonoBehaviour b in live) if (!b.started) StartBehaviour(b);
 			foreach (MonoBehaviour b in live) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "Update");   // never before its Start, as in Unity
 			RunInvokes();
 			RunCoroutines();
@@ -81,6 +82,12 @@ namespace UnityEngine
 			EndOfFrame();
 			Input.EndFrame();
 			PlayerPrefs.Flush();
+		}
+
+		/// <summary>Runs the Start of every script that has not started yet, as Unity does before a frame's input reaches the scripts.</summary>
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour b in Behaviours()) if (!b.started) StartBehaviour(b);
 		}
 
 		static MonoBehaviour[] Behaviours()

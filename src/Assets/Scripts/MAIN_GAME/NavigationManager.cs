@@ -915,7 +915,7 @@ public class NavigationManager : MonoBehaviour
 
     public void GoTagMatchLounge()
     {
-        SceneManager.LoadScene("TagMatch_lounge");
+        SceneManager.LoadScene("TagMatch_Lounge");
         SoundManager.Instance.PlaySound(SoundManager.Instance.hitButton);
     }
 
