@@ -5,7 +5,6 @@ using Xunit;
 
 public class DefenseTests : GameTest
 {
-	/// <summary>A new run of the program on the same prefs file: saved, fresh singletons, booted again.</summary>
 	/// <summary>Runs the game a second at a time until PlayingStage is no longer the given stage (at most max seconds).</summary>
 	static void WaitForStageChange(int stage, int max)
 	{

@@ -5,7 +5,6 @@ using Xunit;
 
 public class FieldTests : GameTest
 {
-	/// <summary>A new run of the program on the same prefs file: saved, fresh singletons, booted again.</summary>
 	static int OnField(int level) { return GameObject.FindGameObjectsWithTag("ninja_v" + level).Length; }
 
 	static string Ment() { return GameObject.Find("mentLabel")?.GetComponent<UILabel>().text; }

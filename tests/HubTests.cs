@@ -1,4 +1,4 @@
-// The Village hub (issue 4): menus from NavigationManager, quit popup, intro slides, tutorial pointer,
+// The Village hub: menus from NavigationManager, quit popup, intro slides, tutorial pointer,
 // review and new-ninja popups, settings that survive a restart, the gallery, links.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// The game server stand-in as the game uses it (issue 12): backup with nickname, restore, coupons, the device
+// The game server stand-in as the game uses it: backup with nickname, restore, coupons, the device
 // check, the clear-stage upload and the rankings; offline, the "check your connection" message.
 using System;
 using System.Linq;

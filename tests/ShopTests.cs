@@ -1,4 +1,4 @@
-// The shop, play speed and ads (issue 11): packs bought through the billing stand-in (unpaid) and the receipt
+// The shop, play speed and ads: packs bought through the billing stand-in (unpaid) and the receipt
 // server (never "OK"), the shop tabs, 3x speed for 200 rubies, 2x on and off, the ad that gives 2x.
 using UnityEngine;
 using Xunit;

@@ -1,18 +1,5 @@
 using Xunit;
 
-public class StartTests : GameTest
-{
-	[Fact]
-	public void FirstRunSeedsTheCurrencies()
-	{
-		Boot();
-		Assert.Equal(100000, CoinManager.Instance.Coins);
-		Assert.Equal(50000, CoinManager.Instance.Meats);
-		Assert.Equal(1200, CoinManager.Instance.Rubys);
-		Assert.Equal(800, CoinManager.Instance.Stones);
-	}
-}
-
 public class VillageStartTests : GameTest
 {
 	[Fact]
@@ -20,6 +7,9 @@ public class VillageStartTests : GameTest
 	{
 		Boot();
 		Assert.Equal("100,000", Find<UILabel>("goldLabel").text);
+		Assert.Equal("50,000", Find<UILabel>("meatLabel").text);
+		Assert.Equal("1,200", Find<UILabel>("rubyLabel").text);
+		Assert.Equal("800", Find<UILabel>("stoneLabel").text);
 		Wait(60);
 		Assert.True(CoinManager.Instance.Coins > 100000);
 		Assert.True(Pref("PlayingStage") > 1);

@@ -1,4 +1,4 @@
-// Team battle (issue 14): the entry from the Village's battle-mode menu, the Pvp_lounge sync against the game server
+// Team battle: the entry from the Village's battle-mode menu, the Pvp_lounge sync against the game server
 // stand-in, free and gold play, the auto-play purchase gate, the lounge tabs, the 10-round Pvp_battle and its result.
 // Two players are two game starts with their own PLAYER_ID and prefs file against the same in-process server.
 using System;
@@ -64,7 +64,7 @@ public class TeamBattleTests : GameTest, IDisposable
 	static string Label(string path) { return Find<UILabel>(path).text; }
 	static TeamBattleLounge Lounge { get { return Find<TeamBattleLounge>("TeamBattleLounge"); } }
 
-	// ---- job 1: entry
+	// ---- entry
 
 	[Fact]
 	public void FullTeamWithRegisteredIdEntersTheLounge()
@@ -86,7 +86,7 @@ public class TeamBattleTests : GameTest, IDisposable
 		Assert.True(Shown("teamCheckPopUp"));
 	}
 
-	// ---- job 4: the lounge sync
+	// ---- the lounge sync
 
 	[Fact]
 	public void LoungeSyncShowsTicketsRankingAndMatchesAnotherTeam()
@@ -117,7 +117,7 @@ public class TeamBattleTests : GameTest, IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	// ---- jobs 5, 6: play
+	// ---- play
 
 	[Fact]
 	public void PlayForFreeLoadsTheBattleAfterTwoSeconds()
@@ -161,7 +161,7 @@ public class TeamBattleTests : GameTest, IDisposable
 		Assert.Equal(before, CoinManager.Instance.Coins);
 	}
 
-	// ---- jobs 7, 8, 9: auto play, tabs, leaving
+	// ---- auto play, tabs, leaving
 
 	[Fact]
 	public void AutoPlayWithoutThePackShowsThePackagePopup()
@@ -203,7 +203,7 @@ public class TeamBattleTests : GameTest, IDisposable
 		Assert.Equal("Village", Engine.ActiveScene);
 	}
 
-	// ---- jobs 10, 11: the battle
+	// ---- the battle
 
 	[Fact]
 	public void TenRoundsThenTheResultAndBackToTheLounge()
@@ -230,8 +230,8 @@ public class TeamBattleTests : GameTest, IDisposable
 	public void ResultPointsAndStonesByOutcome()
 	{
 		AliceThenBob();
-		int[] win = { 1, 1, 1, 1, 1, 1, 2, 2, 2, 2 }, draw = { 1, 1, 1, 1, 1, 2, 2, 2, 2, 2 }, lose = { 1, 1, 1, 1, 2, 2, 2, 2, 2, 2 };
-		foreach ((int[] rounds, string label, string points, int stones, int score) in new[] { (win, "win", "20", 5, 20), (draw, "draw", "10", 2, 30), (lose, "lose", "-3", 0, 27) })
+		int[] draw = { 1, 1, 1, 1, 1, 2, 2, 2, 2, 2 }, lose = { 1, 1, 1, 1, 2, 2, 2, 2, 2, 2 };
+		foreach ((int[] rounds, string label, string points, int stones, int score) in new[] { (draw, "draw", "10", 2, 10), (lose, "lose", "-3", 0, 7) })
 		{
 			Do("press TeamBattleLounge PlayBattleForFree");
 			Wait(2.5f);

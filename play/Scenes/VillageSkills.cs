@@ -50,7 +50,5 @@ namespace Play.Scenes
 			move.iconSprite = Kit.Widget<UISprite>("iconSprite", move.iconMoveController.transform);
 			move.iconConditionLabel = Kit.Widget<UILabel>("iconConditionLabel", move.iconMoveController.transform);
 		}
-
-		/// <summary>An active child object carrying one NGUI widget (label, sprite, slider, grid).</summary>
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 //Loads the game's data tables (csv files under Resources).
 //First line = column names, every further line = one row (Dictionary column -> cell).
-//A cell is a boxed int if it parses as int, a boxed long if it is a whole number beyond int, otherwise the string.
+//A cell is a boxed int if it parses as int, otherwise the string.
 public class CsvLoader : MonoBehaviour {
 
 	public static CsvLoader Instance;
@@ -53,22 +53,18 @@ public class CsvLoader : MonoBehaviour {
 			return table;
 		}
 
-		string[] lines = data.text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
-		List<string> header = SplitLine(lines[0].TrimStart('\uFEFF'));
-		for(int h = 0; h < header.Count; h++) {
-			header[h] = header[h].Trim();
-		}
+		string[] lines = data.text.Split('\n');
+		string[] header = lines[0].Split(',');
 
 		for(int i = 1; i < lines.Length; i++) {
-			if(lines[i].Trim().Length == 0) {
+			if(lines[i].Length == 0) {
 				continue;
 			}
 
-			List<string> cells = SplitLine(lines[i]);
+			string[] cells = lines[i].Split(',');
 			Dictionary<string, object> row = new Dictionary<string, object>();
-			for(int c = 0; c < header.Count; c++) {
-				string cell = c < cells.Count ? cells[c].Trim() : string.Empty;
-				row[header[c]] = CellValue(cell);
+			for(int c = 0; c < header.Length; c++) {
+				row[header[c]] = CellValue(cells[c]);
 			}
 			table.Add(row);
 		}
@@ -76,41 +72,12 @@ public class CsvLoader : MonoBehaviour {
 		return table;
 	}
 
-	//int, then long, then string
+	//int, otherwise string
 	private object CellValue (string cell) {
 		int intValue;
-		if(int.TryParse(cell, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out intValue)) {
+		if(int.TryParse(cell, out intValue)) {
 			return intValue;
 		}
-		long longValue;
-		if(long.TryParse(cell, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out longValue)) {
-			return longValue;
-		}
 		return cell;
-	}
-
-	//splits on commas; a cell may be quoted ("a,b"), "" inside quotes is one quote
-	private List<string> SplitLine (string line) {
-		List<string> cells = new List<string>();
-		System.Text.StringBuilder cell = new System.Text.StringBuilder();
-		bool quoted = false;
-
-		for(int i = 0; i < line.Length; i++) {
-			char ch = line[i];
-			if(quoted && ch == '"' && i + 1 < line.Length && line[i + 1] == '"') {
-				cell.Append('"');
-				i++;
-			} else if(ch == '"') {
-				quoted = !quoted;
-			} else if(ch == ',' && !quoted) {
-				cells.Add(cell.ToString());
-				cell.Length = 0;
-			} else {
-				cell.Append(ch);
-			}
-		}
-		cells.Add(cell.ToString());
-
-		return cells;
 	}
 }

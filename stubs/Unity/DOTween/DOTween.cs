@@ -1,6 +1,6 @@
 // Stand-in for DOTween: move, scale, rotate and jump tweens that really change the transform over their
 // duration in the frame loop (game time, or unscaled with SetUpdate(true)); eases are interpolated linearly.
-// SetRelative, SetLoops (Restart, Yoyo, -1 forever), SetId with DOTween.Pause(id), OnComplete, Play and Pause hold.
+// SetRelative, SetLoops (Restart, Yoyo, -1 forever), SetId with DOTween.Pause(id) and OnComplete hold.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,16 +9,14 @@ using UnityEngine;
 namespace DG.Tweening
 {
 	public delegate void TweenCallback();
-	public enum Ease { Unset, Linear, InCubic, OutCubic, InOutCubic, InOutCirc, OutCirc, InOutFlash, OutFlash, InOutQuad, InOutQuint, OutBounce }
+	public enum Ease { Linear, InCubic, InOutCubic, InOutCirc, OutCirc, InOutFlash, OutFlash, InOutQuad, InOutQuint, OutBounce }
 	public enum LoopType { Restart, Yoyo }
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum RotateMode { Fast, LocalAxisAdd }
 
 	public class Tween
 	{
 		internal object id;
 		internal bool playing = true;
-		public void Play() { playing = true; }
-		public void Pause() { playing = false; }
 	}
 
 	public class Tweener : Tween
@@ -90,7 +88,7 @@ namespace DG.Tweening
 		public static int Pause(object id)
 		{
 			Tweener[] matched = tweens.Where(t => Equals(t.id, id)).ToArray();
-			foreach (Tweener t in matched) t.Pause();
+			foreach (Tweener t in matched) t.playing = false;
 			return matched.Length;
 		}
 
@@ -129,7 +127,7 @@ namespace DG.Tweening
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
 		{
 			Tweener t = DOTween.Add(target, () => target.eulerAngles, v => target.eulerAngles = v, endValue, duration);
-			if (mode == RotateMode.LocalAxisAdd || mode == RotateMode.WorldAxisAdd) t.relative = true;
+			if (mode == RotateMode.LocalAxisAdd) t.relative = true;
 			return t;
 		}
 		public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)

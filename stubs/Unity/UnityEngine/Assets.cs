@@ -1,7 +1,6 @@
 // Stand-ins for Unity's assets and silent components: TextAsset and Resources (files under the output's
-// Resources/), AudioClip, AudioSource, Animator and Renderer keep the state set; Collider2D is a box for triggers.
+// Resources/), AudioClip, and the silent AudioSource, Animator and Renderer; Collider2D is a box for triggers.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -38,17 +37,14 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public readonly HashSet<string> triggers = new HashSet<string>();
-		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
-		public void Play(string state) { triggers.Clear(); }
+		public void SetTrigger(string name) { }
+		public void ResetTrigger(string name) { }
 	}
 
 	public class Renderer : Component
 	{
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public bool enabled = true;
 	}
 
 	public class MeshRenderer : Renderer { }

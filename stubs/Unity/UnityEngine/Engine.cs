@@ -74,7 +74,7 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			StartPending();
 			MonoBehaviour[] live = Behaviours();
-			foreach (MonoBehaviour b in live) if (!b.destroyed && b.started && b.isActiveAndEnabled) Message(b, "Update");   // never before its Start, as in Unity
+			foreach (MonoBehaviour b in live) if (!b.destroyed && b.started && b.gameObject.activeInHierarchy) Message(b, "Update");   // never before its Start, as in Unity
 			RunInvokes();
 			RunCoroutines();
 			Tick?.Invoke();
@@ -97,7 +97,7 @@ namespace UnityEngine
 
 		static void StartBehaviour(MonoBehaviour b)
 		{
-			if (b.started || b.destroyed || !b.isActiveAndEnabled) return;
+			if (b.started || b.destroyed || !b.gameObject.activeInHierarchy) return;
 			b.started = true;
 			Message(b, "Start");
 		}
@@ -126,7 +126,7 @@ namespace UnityEngine
 		{
 			if (b.destroyed || !b.gameObject.activeInHierarchy) return;
 			if (!b.awoken) { b.awoken = true; Message(b, "Awake"); }
-			if (b.enabledSelf && !b.onEnableCalled && !b.destroyed) { b.onEnableCalled = true; Message(b, "OnEnable"); }
+			if (!b.onEnableCalled && !b.destroyed) { b.onEnableCalled = true; Message(b, "OnEnable"); }
 		}
 
 		internal static void ComponentAdded(Component c)
@@ -146,13 +146,6 @@ namespace UnityEngine
 					if (b is MonoBehaviour m) StopCoroutines(m, c => true);
 				}
 			}
-		}
-
-		internal static void EnabledChanged(Behaviour b)
-		{
-			if (!b.gameObject.InScene || !b.gameObject.activeInHierarchy) return;
-			if (b.enabledSelf) { if (building == 0) AwakeAndEnable(b); }
-			else if (b.onEnableCalled) { b.onEnableCalled = false; Message(b, "OnDisable"); }
 		}
 
 		internal static void ScheduleDestroy(Object obj, float delay)
@@ -189,7 +182,7 @@ namespace UnityEngine
 				if (b.onEnableCalled) { b.onEnableCalled = false; Message(b, "OnDisable"); }
 				if (b.awoken) Message(b, "OnDestroy");
 			}
-			if (c is MonoBehaviour m) { StopCoroutines(m, x => true); CancelInvoke(m, null); }
+			if (c is MonoBehaviour m) { StopCoroutines(m, x => true); CancelInvoke(m); }
 			c.destroyed = true;
 		}
 
@@ -210,9 +203,9 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = owner, root = routine, methodName = methodName };
+			Coroutine c = new Coroutine { owner = owner, root = routine };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
@@ -269,9 +262,9 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
+		internal static void CancelInvoke(MonoBehaviour owner)
 		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+			invokes.RemoveAll(i => i.owner == (object)owner);
 		}
 		static void RunInvokes()
 		{
@@ -279,7 +272,7 @@ namespace UnityEngine
 			{
 				if (!Time.Reached(i.at, false) || !invokes.Contains(i)) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
-				if (!i.owner.isActiveAndEnabled) continue;
+				if (!i.owner.gameObject.activeInHierarchy) continue;
 				if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
 				MethodInfo m = FindMethod(i.owner.GetType(), i.method, false);
 				if (m == null) { Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called."); continue; }
@@ -290,7 +283,7 @@ namespace UnityEngine
 		// ---- trigger contacts: colliders are boxes of their size at their world position ----
 		static void Physics()
 		{
-			Collider2D[] all = objects.Where(o => o.InScene && o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToArray();
+			Collider2D[] all = objects.Where(o => o.InScene && o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToArray();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
@@ -310,7 +303,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToArray())
 			{
 				MethodInfo mi = FindMethod(m.GetType(), message, true);
-				if (mi != null && m.isActiveAndEnabled) Call(m, mi, new object[] { other });
+				if (mi != null && m.gameObject.activeInHierarchy) Call(m, mi, new object[] { other });
 			}
 		}
 
@@ -339,7 +332,7 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(b.GetType(), name, false);
 			if (m == null || m.GetParameters().Length != 0) return;
 			object result = Call(b, m, null);
-			if (result is IEnumerator routine && b is MonoBehaviour mb && mb.gameObject.activeInHierarchy) StartCoroutine(mb, routine, name);
+			if (result is IEnumerator routine && b is MonoBehaviour mb && mb.gameObject.activeInHierarchy) StartCoroutine(mb, routine);
 		}
 
 		internal static object Call(Component target, MethodInfo m, object[] args)

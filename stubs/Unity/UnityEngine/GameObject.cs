@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal bool registered;
 		public Transform transform { get; private set; }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool activeSelf { get; internal set; } = true;
 		public GameObject gameObject { get { return this; } }
 

@@ -60,7 +60,7 @@ namespace UnityEngine
 			}
 			if (parent != null) copy.transform.SetParent(parent, false);
 			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			if (rotation.HasValue) copy.transform.localRotation = rotation.Value;
 			Engine.Register(copy);
 			return original is GameObject ? copy : map[original];
 		}
@@ -100,7 +100,6 @@ namespace UnityEngine
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}
-			if (from is Behaviour b) ((Behaviour)to).enabledSelf = b.enabledSelf;
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)

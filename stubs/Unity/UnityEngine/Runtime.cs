@@ -11,9 +11,8 @@ namespace UnityEngine
 		static double scaled, unscaled;
 		public static float time { get { return (float)scaled; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get { return (float)unscaled; } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float realtimeSinceStartup { get { return (float)unscaled; } }
 		public static int frameCount { get; private set; }
 		internal static void Reset() { timeScale = 1f; scaled = unscaled = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; }
 		internal static void Advance(float step)
@@ -28,7 +27,7 @@ namespace UnityEngine
 		internal static bool Reached(float moment, bool realtime) { return (realtime ? unscaled : scaled) >= moment - 1e-4; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -41,7 +40,7 @@ namespace UnityEngine
 		internal static void Reset() { pressed.Clear(); mousePosition = Vector3.zero; }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -83,8 +82,7 @@ namespace UnityEngine
 	/// <summary>The device bridge: Settings.Secure android_id is the setting ANDROID_ID.</summary>
 	public class AndroidJavaObject
 	{
-		protected readonly string className;
-		public AndroidJavaObject(string className) { this.className = className; }
+		public AndroidJavaObject(string className) { }
 		public T Call<T>(string method, params object[] args) { return (T)(object)new AndroidJavaObject(method); }
 		public T GetStatic<T>(string field) { return (T)(object)new AndroidJavaObject(field); }
 		public T CallStatic<T>(string method, params object[] args)

@@ -3,7 +3,6 @@
 // The request completes when it is made (the frame loop runs on simulated time).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 
 namespace UnityEngine
@@ -11,16 +10,13 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		public string url { get; private set; }
 		public string text { get; private set; } = "";
-		public string error { get; private set; }
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
-			if (string.IsNullOrEmpty(server)) { error = "Cannot resolve destination host"; return; }
+			if (string.IsNullOrEmpty(server)) return;
 			try
 			{
 				Uri original = new Uri(url);
@@ -29,9 +25,8 @@ namespace UnityEngine
 					? client.GetAsync(target).GetAwaiter().GetResult()
 					: client.PostAsync(target, new FormUrlEncodedContent(form.fields)).GetAwaiter().GetResult();
 				text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
-			catch (Exception e) { error = e.Message; }
+			catch (Exception) { }
 		}
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
@@ -42,7 +37,6 @@ namespace UnityEngine
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 	}
 }
 
@@ -74,5 +68,3 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions options) { options?.resultCallback?.Invoke(ShowResult.Finished); }
 	}
 }
-
-namespace UnityEngine.UI { }

@@ -10,10 +10,7 @@ public class tk2dSprite : MonoBehaviour
 	public void SetSprite(string name) { spriteName = name; }
 }
 
-public class tk2dSpriteAnimationClip
-{
-	public string name;
-}
+public class tk2dSpriteAnimationClip { }
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
@@ -25,7 +22,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public void Play(string name)
 	{
-		current = new tk2dSpriteAnimationClip { name = name };
+		current = new tk2dSpriteAnimationClip();
 		endTime = Time.time + ClipLength;
 	}
 
