@@ -22,6 +22,10 @@ public class FieldTests : GameTest
 		Assert.Equal(4, OnField(1));
 		Assert.Equal(4, Pref("AmountNinja1"));
 		Assert.Empty(Engine.Errors);
+		Restart();   // the charges spent stay spent
+		Wait(0.2f);
+		Assert.Equal("3 / 5", Find<UILabel>("spawnNowAvailibleNumLabel").text);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -107,6 +107,7 @@ public class NinjaSpawnManager : MonoBehaviour {
                 
                 ninjaManagerScript.AddNinjaInstantiate(probShow);
                 spawnNowNum -= 1;
+                StatController.instance.SetPrefs("spawnNowNumSaved", spawnNowNum);
                 RefreshSpawnCountLabel();
             }
         }
