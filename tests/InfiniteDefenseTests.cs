@@ -114,6 +114,7 @@ public class InfiniteDefenseTests : GameTest
 	[Fact]
 	public void NinjaIsSummonedForLeavesAndHeroIsDeployed()
 	{
+		UnityEngine.Random.InitState(2);
 		StartRun();
 		Do("press ninjaListItem(Clone) NinjaListClickAction");
 		Do("press heroListItem(Clone)#1 HeroListClickAction");
@@ -122,7 +123,9 @@ public class InfiniteDefenseTests : GameTest
 		Assert.Equal(50, Find<InfiniteDefManager>("InfiniteDefManager").nowLeafAmountNum);
 		Assert.Equal("1/20", Label("ninjaAmountLabel"));
 		Assert.Equal("hero1_grey", Play.Commands.Find("heroListItem(Clone)#1").GetComponent<Id_HeroListItem>().heroSprite.spriteName);
-		Wait(1f);
+		Wait(3f);
+		Assert.Equal(1, Children("heroGroup"));
+		Assert.True(Find<Id_NinjaControl>("ninja1(Clone)").ninjaEnergybar.Value < 1f);   // monsters shoot at ninjas too while a hero stands
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -64,7 +64,7 @@ public class Id_MonsterAttack_Linear : MonoBehaviour {
 			
 			int randomAttackTarget = Random.Range (0, 10);
 			
-			if (randomAttackTarget > 9) {
+			if (randomAttackTarget > 6) {
 				
 				NinjaAttackAction();
 				
