@@ -180,6 +180,7 @@ public class NinjaControl : MonoBehaviour {
 		
 		}
 
+		CancelInvoke("TouchNumReduce");
 		InvokeRepeating("TouchNumReduce",startnum,repeatnum);
 
 		dist = Camera.main.WorldToScreenPoint(transform.position);
@@ -201,7 +202,7 @@ public class NinjaControl : MonoBehaviour {
 						multiTouchCheck = 0;
 
 
-						CancelInvoke ();
+						CancelInvoke ("TouchNumReduce");
 					
 						StartCoroutine (EvolutionAction ());
 					} 
@@ -302,7 +303,7 @@ public class NinjaControl : MonoBehaviour {
 		else 
 		{
 			multiTouchCheck = 0;
-			CancelInvoke ();		
+			CancelInvoke ("TouchNumReduce");		
 		}
 	}
 

@@ -262,9 +262,9 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner)
+		internal static void CancelInvoke(MonoBehaviour owner, string method = null)
 		{
-			invokes.RemoveAll(i => i.owner == (object)owner);
+			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
 		}
 		static void RunInvokes()
 		{
