@@ -327,7 +327,7 @@ public class BossmobDefenseManager : MonoBehaviour
 
     public String GetCommaText(long number)
     {
-        return String.Format("{0:#,###}", number);
+        return String.Format("{0:#,0}", number);
     }
 
     public void CoinObjectStart(string rewardType)

@@ -98,6 +98,7 @@ public class NinjaAttack : MonoBehaviour {
             if (monGroup.transform.childCount <= 0)
             {
                 DestroyEffect();
+                return;
             }
 
             //몬스터 자식의 수 카운트 후 -1 만큼 인데스 값으로 지정

@@ -102,6 +102,7 @@ public class NinjaAttack_Linear2 : MonoBehaviour {
             if (monGroup.transform.childCount <= 0)
             {
                 DestroyEffect();
+                return;
             }
 
             //몬스터 X위치 값 검색

@@ -242,6 +242,7 @@ public class TeamBattleLounge : MonoBehaviour {
 	{
 
 		StopCoroutine(goToBattle_c);
+		goToBattle_c = PlayBattleAction();
 
 		if(CoinManager.Instance.Coins >= 50000)
 		{
@@ -276,6 +277,7 @@ public class TeamBattleLounge : MonoBehaviour {
 	{
 
 		StopCoroutine(goToBattleForFree_c);
+		goToBattleForFree_c = PlayBattleForFreeAction();
 
 		StartCoroutine(goToBattleForFree_c);
 

@@ -78,6 +78,7 @@ public class Id_NinjaAttack_Linear : MonoBehaviour
             monGroup = GameObject.Find ("monsterGroup");
             if (monGroup.transform.childCount <= 0) {
                 DestroyEffect ();
+                return;
             }
             monXposition = new float[monGroup.transform.childCount];
             for (int i=0; i<monGroup.transform.childCount; i++) {

@@ -72,6 +72,7 @@ public class Id_NinjaAttack_Parabola : MonoBehaviour
             monGroup = GameObject.Find ("monsterGroup");
             if (monGroup.transform.childCount <= 0) {
                 DestroyEffect ();
+                return;
             }
 
             int ranMonNum = UnityEngine.Random.Range (0, monGroup.transform.childCount);  //몬스터 랜덤 지정

@@ -70,7 +70,7 @@ IEnumerator MonsterAction(){
 
 	void MonReduceEnergy(long attackNum){
 		monNowEnergy = monNowEnergy - attackNum;
-		if ( monNowEnergy <= 0 ){
+		if ( monNowEnergy <= 0 && monClearCheck == "no" ){
 			monClearCheck = "yes";
 			DeadAction();
 		}
@@ -93,6 +93,8 @@ IEnumerator MonsterAction(){
 	}
 
 	void DeadAction(){
+		CancelInvoke();
+		StopCoroutine("MonsterAction");
 		anim.Play("Mon_dead" + monObjectNum.ToString());
 		anim.AnimationCompleted = HitCompleteDelegate;
 	}

@@ -38,8 +38,12 @@ namespace UnityEngine
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { Engine.ConvertArg(value, m.GetParameters()[0].ParameterType) };
 			IEnumerator routine = (IEnumerator)m.Invoke(this, args);
 			if (routine == null || !gameObject.activeInHierarchy) return null;   // a void method: called once, as Unity does
-			return Engine.StartCoroutine(this, routine);
+			Coroutine c = Engine.StartCoroutine(this, routine);
+			c.method = methodName;
+			return c;
 		}
+		/// <summary>Stops the coroutines started by this method name (as Unity, only those started with the string overload).</summary>
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.method == methodName); }
 		public void StopCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
@@ -56,6 +60,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator root;
+		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitingFor;
 		internal int frame;

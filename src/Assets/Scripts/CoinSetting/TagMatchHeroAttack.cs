@@ -30,6 +30,7 @@ public class TagMatchHeroAttack : MonoBehaviour {
 	void Start () {
 		if(tagMatchManagerScript.tagMatchCondition != "play") {
 			DestroyEffect ();
+			return;
 		}
 		
 		yPosition = 0;
