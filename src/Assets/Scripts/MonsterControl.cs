@@ -85,7 +85,7 @@ public class MonsterControl : MonoBehaviour {
 
 	void MonReduceEnergy(long attackNum){
 		monNowEnergy = monNowEnergy - attackNum;
-		if ( monNowEnergy <= 0 ){
+		if ( monNowEnergy <= 0 && monClearCheck == "no" ){
 			monClearCheck = "yes";
 			DeadAction();
 		}
