@@ -1,5 +1,5 @@
 // The shop, play speed and ads: packs bought through the billing stand-in (unpaid) and the receipt
-// server (never "OK"), the shop tabs, 3x speed for 200 rubies, 2x on and off, the ad that gives 2x.
+// server (never "OK"), the shop tabs, 3x speed for 200 rubies, 2x on and off, the ad that gives 2x, a gift's ad.
 using UnityEngine;
 using Xunit;
 
@@ -128,7 +128,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void AWatchedAdGivesTwoTimesSpeed()
+	public void AWatchedAdGivesTwoTimesSpeedOrTheGift()
 	{
 		OpenShop();
 		Do("press UnityAdsManager ShowRewardedAd");
@@ -136,6 +136,17 @@ public class ShopTests : GameTest
 		Assert.Equal(1, Pref("2xplayCondition"));
 		Assert.Equal(2f, Time.timeScale);
 		Assert.False(Find<NavigationManager>("NavigationManager").shopManageUI.activeSelf);
+
+		// a ruby gift (as a tapped gift monster leaves it): its video, the first of the session, pays the gift
+		DefenseStageManager stage = Find<DefenseStageManager>("DefenseStageManager");
+		stage.giftTypeNum = 2;
+		stage.giftAmountNum = 7;
+		stage.giftForUnityAds = "yes";
+		Do("press DefenseStageManager GiftCheckPopOpen");
+		long rubies = CoinManager.Instance.Rubys;
+		Do("press UnityAdsManager ShowRewardedAdForGift");
+		Assert.Equal(rubies + 7, CoinManager.Instance.Rubys);
+		Assert.Equal("no", stage.giftForUnityAds);
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -41,7 +41,7 @@ namespace Play.Scenes
 			def.missEffectIcon = Kit.Effect("missEffectIcon");
 			def.dragonFireObject = Kit.Effect("dragonFire");
 			def.defenseResultPopup = Kit.Panel("defenseResultPopup", def.transform);
-			def.defenseResultPopup.AddComponent<Id_BattleRasultPop>();
+			def.defenseResultPopup.AddComponent<Id_BattleResultPop>();
 
 			Id_MonsterManager monsters = Kit.Script<Id_MonsterManager>("Id_MonsterManager");
 			monsters.monsterGroup = monsterGroup;

@@ -36,6 +36,7 @@ public class UnityAdsManager : MonoBehaviour
         GoogleMobileAd.Init();
 
         rewardActionCheck = "before";
+        ResetAdView();
     }
     void Start()
     {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Id_BattleRasultPop : MonoBehaviour
+public class Id_BattleResultPop : MonoBehaviour
 {
     int killedMonsterAmount;
     int getCoinAmount;
