@@ -275,6 +275,7 @@ public class SkillManager : MonoBehaviour {
 		if(skillNowNum_AutoRuby<60) {
 			skillNowNum_AutoRuby=60;
 		}
+		maxTime=skillNowNum_AutoRuby;
 		int currentTime=StatController.instance.GetPrefsInt("currentTime_autoruby");
 		while(currentTime < maxTime){
 			yield return new WaitForSecondsRealtime(1.0f);

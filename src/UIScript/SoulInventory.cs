@@ -46,6 +46,7 @@ public class SoulInventory : MonoBehaviour {
 	public void SlotInitializeAction() {
 		availibleSlotAmount=StatController.instance.GetPrefsInt("availibleSlotAmount");
 		navigationManagerScript.soulSlotAmount=availibleSlotAmount;
+		StopAllCoroutines();
 		StartCoroutine(SlotInitialize());
 	}
 	

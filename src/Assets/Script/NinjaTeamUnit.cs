@@ -90,7 +90,7 @@ public class NinjaTeamUnit : MonoBehaviour {
 	public void PositionClickAction()
 	{
 	
-		if (NinjaInfoManager.Instance.ninjaMemberAmount <= 1) 
+		if (slotCondition != 0 && NinjaInfoManager.Instance.ninjaMemberAmount <= 1) 
 		{
 
 			defenStageManagerScript.MentShow ("onlyone");		

@@ -121,6 +121,7 @@ public class HeroListManager : MonoBehaviour {
 			bt_beforePurchase2.SetActive(false);
 			bt_attackLevelUp.SetActive(false);
 			bt_energyLevelUp.SetActive(false);
+			fullUpMessage.SetActive(false);
 			heroPurchasePriceLabel.text = NinjaInfoManager.Instance.heroPriceNum[heronum - 1].ToString();
 		}
 		

@@ -1045,6 +1045,11 @@ public class NavigationManager : MonoBehaviour
             {
                 GoBackVillage();
             }
+            else if (checkSubUiOpened && popUpUiOpened == 1)
+            {
+                newTutoSet.SetActive(false);
+                BeginnerGuideClose();
+            }
             else if (speedPackagePopCheck == 1)
             {
                 speedPackagePop.SetActive(false);

@@ -195,6 +195,7 @@ public class SoulManager : MonoBehaviour {
 	}
 	//특정 영혼의 정보를 현재 고유유니크 아이디를 기준으로 찾아옴
 	public long SoulStatReturn(int souluid) {
+		soulInfo = 0;
 		for(int i=0; i < soulData.Count; i++) {
 			if(soulData[i].uniqueID == souluid) {
 				uniqueID_n = soulData[i].uniqueID;
