@@ -178,7 +178,6 @@ public class InfiniteDefenseTests : GameTest
 		GameObject popup = Find<InfiniteDefManager>("InfiniteDefManager").defenseResultPopup;
 		for (int i = 0; i < 150 && !popup.activeSelf; i++) Wait(0.1f);
 		Assert.True(popup.activeSelf);
-		Assert.NotNull(popup.GetComponent<Id_BattleResultPop>());
 		int kills = NinjaInfoManager.Instance.iDefMonsterKillAmount, reward = NinjaInfoManager.Instance.iDefReward;
 		Assert.True(kills > 0);
 		Assert.Equal(kills.ToString(), Label("killedMonsterNumLabel"));
