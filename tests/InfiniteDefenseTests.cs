@@ -101,6 +101,19 @@ public class InfiniteDefenseTests : GameTest
 	}
 
 	[Fact]
+	public void ServerDownAfterTheUploadStopsTheSyncWithoutErrors()
+	{
+		BootRegistered();
+		Do("press NavigationManager BattleModeUiOpen");
+		Do("press battleModeUI IdefEnterCheck");
+		Engine.StartPending();   // the lounge's Start: the upload, answered
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");   // then the server stops answering
+		Wait(0.5f);
+		Assert.Equal("ID_lounge", Engine.ActiveScene);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void RubyStartWithTooFewRubiesDoesNothing()
 	{
 		EnterLounge();
@@ -167,7 +180,7 @@ public class InfiniteDefenseTests : GameTest
 	public void RunEndsShowsTheResultAndTheLoungeReportsIt()
 	{
 		StartRun();
-		long gold = CoinManager.Instance.Coins;
+		long gold = CoinManager.Instance.Coins, rubies = CoinManager.Instance.Rubys;
 		Do("press InfiniteDefManager SpeedUpBtOn");
 		Assert.Equal(3f, Time.timeScale);
 		Wait(0.5f);
@@ -185,6 +198,7 @@ public class InfiniteDefenseTests : GameTest
 		Assert.Equal("19 / 20", Label("playRemainLabel"));
 		Assert.Equal(kills.ToString("#,###"), Label("rankingListItem(Clone)/killPointLabel"));
 		Assert.Equal(gold + reward + 100, CoinManager.Instance.Coins);   // the run's gold, then the stand-in's first-place reward (100 gold)
+		Assert.Equal(rubies, CoinManager.Instance.Rubys);   // the reward reply carries no rubies
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -177,13 +177,13 @@ public class ServerTests : GameTest, IDisposable
 
 		Do("press NavigationManager RankingManageUiOpen");
 		Do("press rankingManageUI DefenseRankingOpen");
+		Do("press rankingManageUI DefenseRankingOpen");   // a second tap before the list is built: still one list
 		Wait(0.7f);
 		GameObject[] rows = GameObject.FindGameObjectsWithTag("rankinglistitem");
 		Assert.Equal(new[] { "1. First", "2. Second" }, rows.Select(r => r.GetComponent<DefenseRankingList>().userNickLabel.text));
 		Assert.Equal(record.ToString(), rows[0].GetComponent<DefenseRankingList>().battleScoreLabel.text);
 		Assert.Equal("1", Find<RankingManager>("rankingManageUI").myRankingLabel_defense.text);
-		// the tag-match tab (opened first) has no board: one blank row, whose Start reads past the empty list
-		Assert.All(Engine.Errors, e => Assert.StartsWith("IndexOutOfRangeException", e));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -199,6 +199,12 @@ public class ServerTests : GameTest, IDisposable
 		Do("press ServerDataManager CouponInputAction");
 		Assert.Equal(Term("Server/checknet"), Server.messageLabel.text);
 		Assert.Equal(1200, CoinManager.Instance.Rubys);
+
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");   // online, but the server does not answer
+		Server.messageLabel.text = "";
+		Do("press ServerDataManager CouponInputAction");
+		Wait(0.1f);
+		Assert.Equal(Term("Server/checknet"), Server.messageLabel.text);
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -62,7 +62,7 @@ public class BattleRankingList : MonoBehaviour
 
 	public string GetCommaText(int number)
 	{
-		return string.Format("{0:#,###}", number);
+		return string.Format("{0:#,##0}", number);
 	}
 
 

@@ -79,6 +79,7 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		int count = 0;
+		if (serverDataManagerScript.rankerInfo_tagmatch.Length == 0) yield break;
 
 
 			do
@@ -112,6 +113,7 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		int count = 0;
+		if (serverDataManagerScript.rankerInfo_idef.Length == 0) yield break;
 
 
 		do
@@ -146,6 +148,7 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		int count = 0;
+		if (serverDataManagerScript.rankerInfo_team.Length == 0) yield break;
 
 
 			do
@@ -177,6 +180,7 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		int count = 0;
+		if (serverDataManagerScript.rankerInfo_defense.Length == 0) yield break;
 
 
 			do
@@ -208,6 +212,8 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		navigationManagerScript.ItemDestroy("rankinglistitem");
+		CancelInvoke();
+		StopAllCoroutines();
 
 		tagMatchRankingUI.SetActive(true);
 		idefRankingUI.SetActive(false);
@@ -235,6 +241,8 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		navigationManagerScript.ItemDestroy("rankinglistitem");
+		CancelInvoke();
+		StopAllCoroutines();
 
 		tagMatchRankingUI.SetActive(false);
 		idefRankingUI.SetActive(true);
@@ -263,6 +271,8 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		navigationManagerScript.ItemDestroy("rankinglistitem");
+		CancelInvoke();
+		StopAllCoroutines();
 
 		tagMatchRankingUI.SetActive(false);
 		teamBattleRankingUI.SetActive(true);
@@ -291,6 +301,8 @@ public class RankingManager : MonoBehaviour {
 	{
 
 		navigationManagerScript.ItemDestroy("rankinglistitem");
+		CancelInvoke();
+		StopAllCoroutines();
 
 
 		tagMatchRankingUI.SetActive(false);

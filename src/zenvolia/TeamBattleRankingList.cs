@@ -65,7 +65,7 @@ public class TeamBattleRankingList : MonoBehaviour
 
 	public string GetCommaText(int number)
 	{
-		return string.Format("{0:#,###}", number);
+		return string.Format("{0:#,##0}", number);
 	}
 
 

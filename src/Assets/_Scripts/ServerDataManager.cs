@@ -1083,7 +1083,7 @@ public class ServerDataManager : MonoBehaviour
         if (www.text == "Ranker_NO")
         {
         }
-        else if (www.text == "Key_Error")
+        else if (www.text == "Key_Error" || www.text == string.Empty)
         {
             yield break;
         }
@@ -1100,7 +1100,7 @@ public class ServerDataManager : MonoBehaviour
         var www = new WWW(url);
         yield return www;
 
-        myRankingNum_tagmatch = int.Parse(www.text);
+        int.TryParse(www.text, out myRankingNum_tagmatch);
     }
 
     IEnumerator RankingCheckTagmatchPlayer()
@@ -1109,7 +1109,7 @@ public class ServerDataManager : MonoBehaviour
         var www = new WWW(url);
         yield return www;
         Debug.Log(www.text);
-        myRankingNum_idef = int.Parse(www.text);
+        int.TryParse(www.text, out myRankingNum_idef);
     }
 
 
@@ -1123,7 +1123,7 @@ public class ServerDataManager : MonoBehaviour
         if (www.text == "Ranker_NO")
         {
         }
-        else if (www.text == "Key_Error")
+        else if (www.text == "Key_Error" || www.text == string.Empty)
         {
             yield break;
         }
@@ -1140,7 +1140,7 @@ public class ServerDataManager : MonoBehaviour
         var www = new WWW(url);
         yield return www;
 
-        myRankingNum_idef = int.Parse(www.text);
+        int.TryParse(www.text, out myRankingNum_idef);
     }
 
 
@@ -1154,7 +1154,7 @@ public class ServerDataManager : MonoBehaviour
         if (www.text == "Ranker_NO")
         {
         }
-        else if (www.text == "Key_Error")
+        else if (www.text == "Key_Error" || www.text == string.Empty)
         {
             yield break;
         }
@@ -1171,7 +1171,7 @@ public class ServerDataManager : MonoBehaviour
         var www = new WWW(url);
         yield return www;
 
-        myRankingNum_team = int.Parse(www.text);
+        int.TryParse(www.text, out myRankingNum_team);
     }
 
 
@@ -1181,7 +1181,7 @@ public class ServerDataManager : MonoBehaviour
         var www = new WWW(url);
         yield return www;
 
-        myRankingNum_defense = int.Parse(www.text);
+        int.TryParse(www.text, out myRankingNum_defense);
     }
 
     IEnumerator DefenseRankingReceive()
@@ -1193,7 +1193,7 @@ public class ServerDataManager : MonoBehaviour
         if (www.text == "Ranker_NO")
         {
         }
-        else if (www.text == "Key_Error")
+        else if (www.text == "Key_Error" || www.text == string.Empty)
         {
             yield break;
         }
@@ -1255,6 +1255,10 @@ public class ServerDataManager : MonoBehaviour
                 {
                     messageLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Server/nick_nokey");
                 }
+                else if (www.text == string.Empty)
+                {
+                    messageLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Server/checknet");
+                }
                 else
                 {
                     messageLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Server/coupon_reward");
@@ -1305,6 +1309,10 @@ public class ServerDataManager : MonoBehaviour
                 else if (couponSelectInfo.text == "d")
                 {
                     messageLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Server/coupon_samecoupon");
+                }
+                else if (couponSelectInfo.text == string.Empty)
+                {
+                    messageLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Server/checknet");
                 }
 
                 //입력한 쿠폰 보상이 다른 경우

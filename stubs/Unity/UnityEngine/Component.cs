@@ -45,6 +45,7 @@ namespace UnityEngine
 			if (routine == null) throw new NullReferenceException("routine is null");
 			Engine.StopCoroutines(this, c => c.root == routine);
 		}
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }

@@ -54,7 +54,7 @@ public class Id_RankingListItem : MonoBehaviour {
 
     public string GetCommaText(int number)
     {
-        return string.Format("{0:#,###}", number);
+        return string.Format("{0:#,##0}", number);
     }
 	
     // Update is called once per frame

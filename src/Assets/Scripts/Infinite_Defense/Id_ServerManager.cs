@@ -147,6 +147,11 @@ public class Id_ServerManager : MonoBehaviour {
         {
         }
 
+        else if (www.text.Split(';').Length < 3)
+        {
+            yield break;
+        }
+
         else
         {
             string fullData = www.text;
@@ -190,10 +195,12 @@ public class Id_ServerManager : MonoBehaviour {
         if (www.text == "Ranker_NO")
         {
             //랭킹 데이터 업로드가 없음
+            yield break;
         }
 
         else if (www.text == "Key_Error")
         {
+            yield break;
         }
 
         else
@@ -251,7 +258,7 @@ public class Id_ServerManager : MonoBehaviour {
         WWW www = new WWW(url);
         yield return www;
 
-        myRankingNum = int.Parse(www.text);
+        int.TryParse(www.text, out myRankingNum);
 
         //갱신된 랭킹 정보 refresh
         myRankingNumLabel.text = GetCommaText(myRankingNum);
@@ -272,7 +279,7 @@ public class Id_ServerManager : MonoBehaviour {
 
         Debug.Log(www.text);
 
-        if (www.text != string.Empty && www.text != null)
+        if (www.text != string.Empty && www.text != null && www.text.Split(';').Length > 3)
         {
             //구분자로 상수값 split 
             char key = ';';
@@ -288,8 +295,7 @@ public class Id_ServerManager : MonoBehaviour {
             CoinManager.Instance.AddCoins(rewardGoldCoins);
             CoinManager.Instance.AddMeats(rewardMeats);
 
-            //루비, 챠크라피스 갱신
-            CoinManager.Instance.AddRubys(rewardGoldCoins);
+            //챠크라피스 갱신
             CoinManager.Instance.AddStones(rewardMonsterKillStone);
 
 

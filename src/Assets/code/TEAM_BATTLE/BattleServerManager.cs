@@ -5,6 +5,7 @@ using System;
 using System.Text;
 using System.Security.Cryptography;
 using System.Collections;
+using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class BattleServerManager : MonoBehaviour
@@ -105,9 +106,9 @@ public class BattleServerManager : MonoBehaviour
 				StringBuilder ninjaSpeed = new StringBuilder ();
 				for (int i = 0; i < 10; i++) {
 						if (i == 9) {
-								ninjaSpeed.Append (NinjaInfoManager.Instance.myNinjaSpeed [i]);
+								ninjaSpeed.Append (NinjaInfoManager.Instance.myNinjaSpeed [i].ToString (CultureInfo.InvariantCulture));
 						} else {
-								ninjaSpeed.Append (NinjaInfoManager.Instance.myNinjaSpeed [i] + "|");
+								ninjaSpeed.Append (NinjaInfoManager.Instance.myNinjaSpeed [i].ToString (CultureInfo.InvariantCulture) + "|");
 						}
 				}
 				string ninjaSpeed_s = ninjaSpeed.ToString ();
@@ -176,6 +177,8 @@ public class BattleServerManager : MonoBehaviour
 
 				} else if (www.text == "Key_Error") {
 
+				} else if (www.text.Split (';').Length < 3) {
+						yield break;
 				} else {
 						
 						char[] delimiterChars = { ';' };
@@ -234,6 +237,8 @@ public class BattleServerManager : MonoBehaviour
 						yield break;
 				} else if (www.text == "Key_Error") {
 						yield break;
+				} else if (www.text.Split (';').Length < 8) {
+						yield break;
 				} else {
 
 						char[] delimiterChars = { ';' };
@@ -262,7 +267,7 @@ public class BattleServerManager : MonoBehaviour
 						string[] splitString4 = serverData [4].Split (delimiter);
 						NinjaInfoManager.Instance.oppNinjaSpeed = new float[10];
 						for (int i = 0; i < 10; i++) {
-								NinjaInfoManager.Instance.oppNinjaSpeed [i] = float.Parse (splitString4 [i]);
+								NinjaInfoManager.Instance.oppNinjaSpeed [i] = float.Parse (splitString4 [i], CultureInfo.InvariantCulture);
 						}
 
 						string[] splitString5 = serverData [5].Split (delimiter);
@@ -297,10 +302,10 @@ public class BattleServerManager : MonoBehaviour
 				WWW www = new WWW (url);
 				yield return www;
 				
-				if (www.text == "Ranker_NO") {
-
+				if (www.text == "Ranker_NO" || www.text == string.Empty) {
+						yield break;
 				} else if (www.text == "Key_Error") {
-
+						yield break;
 				} else {
 
 						char[] delimiterChars = { '#' };
@@ -348,7 +353,7 @@ public class BattleServerManager : MonoBehaviour
 				WWW www = new WWW (url);
 				yield return www;
 				
-				myRankingNum = int.Parse (www.text);
+				int.TryParse (www.text, out myRankingNum);
 				myRankingNumLabel.text = GetCommaText (myRankingNum);
 		}
 
@@ -366,7 +371,7 @@ public class BattleServerManager : MonoBehaviour
 				
 				Debug.Log (www.text);
 
-				if (www.text != string.Empty && www.text != null) {
+				if (www.text != string.Empty && www.text != null && www.text.Split (';').Length > 2) {
 						char[] delimiterChars = { ';' };
 						string[] rewardArray = www.text.Split (delimiterChars);
 						int receiveRuby = int.Parse (rewardArray [0]);
