@@ -53,6 +53,12 @@ public abstract class GameTest : IDisposable
 		server.Start();
 		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 	}
+	/// <summary>The scene's pending Starts send their requests, answered; then the server stops answering.</summary>
+	protected static void ServerStopsAnswering()
+	{
+		Engine.StartPending();
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+	}
 	protected static string Do(string command) { return Commands.Execute(command); }
 	protected static void Wait(float seconds) { Engine.Run(seconds); }
 	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }

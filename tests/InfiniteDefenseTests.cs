@@ -106,8 +106,7 @@ public class InfiniteDefenseTests : GameTest
 		BootRegistered();
 		Do("press NavigationManager BattleModeUiOpen");
 		Do("press battleModeUI IdefEnterCheck");
-		Engine.StartPending();   // the lounge's Start: the upload, answered
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");   // then the server stops answering
+		ServerStopsAnswering();   // after the lounge's upload
 		Wait(0.5f);
 		Assert.Equal("ID_lounge", Engine.ActiveScene);
 		Assert.Empty(Engine.Errors);

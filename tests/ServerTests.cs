@@ -200,7 +200,7 @@ public class ServerTests : GameTest, IDisposable
 		Assert.Equal(Term("Server/checknet"), Server.messageLabel.text);
 		Assert.Equal(1200, CoinManager.Instance.Rubys);
 
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");   // online, but the server does not answer
+		ServerStopsAnswering();   // online, but the server does not answer
 		Server.messageLabel.text = "";
 		Do("press ServerDataManager CouponInputAction");
 		Wait(0.1f);

@@ -114,8 +114,7 @@ public class TeamBattleTests : GameTest, IDisposable
 		Do("press TeamBattleLounge GoVillage");
 		Do("press NavigationManager BattleModeUiOpen");
 		Do("press battleModeUI NinjaTeamCheck");
-		Engine.StartPending();   // the lounge's Start: the upload, answered
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");   // then the server stops answering
+		ServerStopsAnswering();   // after the lounge's upload
 		Wait(0.5f);
 		Assert.Equal("Pvp_lounge", Engine.ActiveScene);
 		Assert.Empty(Engine.Errors);
