@@ -63,7 +63,7 @@ public class DefenseRankingList : MonoBehaviour
 
 	public string GetCommaText(int number)
 	{
-		return string.Format("{0:#,###}", number);
+		return string.Format("{0:#,##0}", number);
 	}
 
 

@@ -63,7 +63,7 @@ public class IdefRankingList : MonoBehaviour
 
 	public string GetCommaText(int number)
 	{
-		return string.Format("{0:#,###}", number);
+		return string.Format("{0:#,##0}", number);
 	}
 
 
