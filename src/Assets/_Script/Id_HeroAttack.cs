@@ -89,21 +89,21 @@ public class Id_HeroAttack : MonoBehaviour {
 				float myPositionX = (gameObject.transform.position.x);
 				float myPositionY = (gameObject.transform.position.y);
 				
-				float rotateNum;
+				float distanceNum;
 				
 				
 				if(myPositionX < targetPositionX) {
 					
-					rotateNum = targetPositionX;
+					distanceNum = targetPositionX;
 					
 				} else {
 					
-					rotateNum = targetPositionX * -1;
+					distanceNum = targetPositionX * -1;
 					
 					effectSprite.scale = new Vector3(-1,1,1);
 				}
 				
-				attackSpeedNum = 0.2f + rotateNum/20;
+				attackSpeedNum = 0.2f + distanceNum/20;
 				
 				
 				transform.DOLocalMove(new Vector3 ((targetPositionX - myPositionX/1), (targetPositionY - myPositionY/8 + 0.8f), 0), attackSpeedNum).SetEase (Ease.Linear).SetRelative (true).OnComplete(DestroyEffect);
@@ -226,21 +226,21 @@ public class Id_HeroAttack : MonoBehaviour {
 				float myPositionY = (gameObject.transform.position.y);
 				
 				
-				float rotateNum;
+				float distanceNum;
 				
 				
 				if(myPositionX < targetPositionX) {
 					
-					rotateNum = targetPositionX;
+					distanceNum = targetPositionX;
 					
 				} else {
 					
-					rotateNum = targetPositionX * -1;
+					distanceNum = targetPositionX * -1;
 					
 					effectSprite.scale = new Vector3(-1,1,1);
 				}
 				
-				attackSpeedNum = 0.2f + rotateNum/20;
+				attackSpeedNum = 0.2f + distanceNum/20;
 				
 				
 				transform.DOLocalMove(new Vector3 ((targetPositionX - myPositionX/1), (targetPositionY - myPositionY/8 + 0.8f), 0), attackSpeedNum).SetEase (Ease.Linear).SetRelative (true).OnComplete(DestroyEffect);

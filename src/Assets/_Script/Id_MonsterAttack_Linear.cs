@@ -141,20 +141,20 @@ public class Id_MonsterAttack_Linear : MonoBehaviour {
 		float myPositionY = (gameObject.transform.position.y);
 		
 		
-		float rotateNum;
+		float distanceNum;
 		
 		
 		if(myPositionX < targetPositionX) {
 			
-			rotateNum = targetPositionX;
+			distanceNum = targetPositionX;
 			
 		} else {
 			
-			rotateNum = targetPositionX * -1;
+			distanceNum = targetPositionX * -1;
 			
 		}
 		
-		attackSpeedNum = 0.2f + rotateNum/24;
+		attackSpeedNum = 0.2f + distanceNum/24;
 		
 		
 		transform.DOLocalMove(new Vector3 ((targetPositionX - myPositionX/1), (targetPositionY - myPositionY/8 + 0.6f), 0), attackSpeedNum).SetEase (Ease.Linear).SetRelative (true).OnComplete(DestroyEffect);
