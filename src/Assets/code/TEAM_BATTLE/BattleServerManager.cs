@@ -182,10 +182,10 @@ public class BattleServerManager : MonoBehaviour
 				} else {
 						
 						char[] delimiterChars = { ';' };
-						string[] temp1 = www.text.Split(delimiterChars);
-						NinjaInfoManager.Instance.pvpNickNamePlayer = temp1[0];
-						teamBattleLoungeScript.remainTicketNum = int.Parse(temp1[1]);
-						teamBattleLoungeScript.nowBattleScore = int.Parse(temp1[2]);
+						string[] splitData = www.text.Split(delimiterChars);
+						NinjaInfoManager.Instance.pvpNickNamePlayer = splitData[0];
+						teamBattleLoungeScript.remainTicketNum = int.Parse(splitData[1]);
+						teamBattleLoungeScript.nowBattleScore = int.Parse(splitData[2]);
 
 				}
 
