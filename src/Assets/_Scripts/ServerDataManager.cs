@@ -729,22 +729,22 @@ public class ServerDataManager : MonoBehaviour
             StatController.instance.SetPrefs("ClearNinjaLevel", int.Parse( gameDataClear[0] ));
 
             //닌자 보유 갯수
-            string[] ninja0amount = gameDataClear[1].Split(magic);
-            for (int i = 0; i < ninja0amount.Length; i++)
+            string[] ninjaAmount = gameDataClear[1].Split(magic);
+            for (int i = 0; i < ninjaAmount.Length; i++)
             {
-                StatController.instance.SetPrefs("AmountNinja" + (i + 1), int.Parse( ninja0amount[i] ));
+                StatController.instance.SetPrefs("AmountNinja" + (i + 1), int.Parse( ninjaAmount[i] ));
             }
 
             //닌자 레벨
-            string[] ninja1Level = gameDataClear[2].Split(magic);
-            for (int i = 0; i < ninja1Level.Length; i++)
+            string[] ninjaLevelAtt = gameDataClear[2].Split(magic);
+            for (int i = 0; i < ninjaLevelAtt.Length; i++)
             {
-                StatController.instance.SetPrefs("AttackLevelNinja" + (i + 1), int.Parse( ninja1Level[i] ));
+                StatController.instance.SetPrefs("AttackLevelNinja" + (i + 1), int.Parse( ninjaLevelAtt[i] ));
             }
-            string[] ninja2Level = gameDataClear[3].Split(magic);
-            for (int i = 0; i < ninja2Level.Length; i++)
+            string[] ninjaLevelEnr = gameDataClear[3].Split(magic);
+            for (int i = 0; i < ninjaLevelEnr.Length; i++)
             {
-                StatController.instance.SetPrefs("EnergyLevelNinja" + (i + 1), int.Parse( ninja2Level[i] ));
+                StatController.instance.SetPrefs("EnergyLevelNinja" + (i + 1), int.Parse( ninjaLevelEnr[i] ));
             }
 
             //에볼 닌자들 일반 상태로 다운
