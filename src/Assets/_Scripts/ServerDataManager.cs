@@ -9,9 +9,9 @@ using SA.Common.Pattern;
 
 public class ServerDataManager : MonoBehaviour
 {
-    private ObscuredString ID = (ObscuredString)string.Empty;
-    private ObscuredString GID = (ObscuredString)string.Empty;
-    private ObscuredString PushID = (ObscuredString)string.Empty;
+    private ObscuredString ID = string.Empty;
+    private ObscuredString GID = string.Empty;
+    private ObscuredString PushID = string.Empty;
 
     public UILabel idCheckLabel;
 
@@ -72,7 +72,7 @@ public class ServerDataManager : MonoBehaviour
     {
         if (res.IsSucceeded)
         {
-            PushID = (ObscuredString)res.deviceId;
+            PushID = res.deviceId;
         }
     }
     #endregion
@@ -93,14 +93,14 @@ public class ServerDataManager : MonoBehaviour
     private void GetAnroidID()
     {
         #region UNPload PID
-        ID = (ObscuredString)GooglePlayManager.Instance.player.playerId;
+        ID = GooglePlayManager.Instance.player.playerId;
         #endregion
 
         AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
         AndroidJavaClass Secure = new AndroidJavaClass("android.provider.Settings$Secure");
-        GID = (ObscuredString)Secure.CallStatic<string>("getString", contentResolver, "android_id");
+        GID = Secure.CallStatic<string>("getString", contentResolver, "android_id");
     }
 
     //기기마다 고유한 아이디, 푸시아이디 값 보내기

@@ -10,8 +10,8 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 public class BattleServerManager : MonoBehaviour
 {
-		private ObscuredString ID = (ObscuredString) string.Empty;
-		private ObscuredString GID = (ObscuredString) string.Empty;
+		private ObscuredString ID = string.Empty;
+		private ObscuredString GID = string.Empty;
 		private int clearStage;
 		private int randomStageNum;
 		private int pvpPlayTicket;
@@ -62,12 +62,12 @@ public class BattleServerManager : MonoBehaviour
 
 		void GetAnroidID ()
 		{
-				ID = (ObscuredString)GooglePlayManager.Instance.player.playerId; //구글 아이디
+				ID = GooglePlayManager.Instance.player.playerId; //구글 아이디
 				AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
 				AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject> ("currentActivity");
 				AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject> ("getContentResolver");
 				AndroidJavaClass secure = new AndroidJavaClass ("android.provider.Settings$Secure");
-				GID = (ObscuredString)secure.CallStatic<string> ("getString", contentResolver, "android_id"); //단말기 고유번호
+				GID = secure.CallStatic<string> ("getString", contentResolver, "android_id"); //단말기 고유번호
 		}
 
 		IEnumerator PvpMemberDataUpload ()
@@ -135,7 +135,7 @@ public class BattleServerManager : MonoBehaviour
 
 				int teamHeroNum = StatController.instance.GetPrefsInt ("heroTeamPosition");
 
-				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type={0}&ID={1}&ClearStage={2}&TeamNinja={3}&NinjaAttack={4}&NinjaEnergy={5}&NinjaSpeed={6}&NinjaCritical={7}&NinjaAvoid={8}&HeroTeamNum={9}&Key={10}", Uri.EscapeUriString ("pvpmemberdata_upload"), Uri.EscapeUriString (ID), clearStage, Uri.EscapeUriString (teamNinja_s), Uri.EscapeUriString (ninjaAttack_s), Uri.EscapeUriString (ninjaEnergy_s), Uri.EscapeUriString (ninjaSpeed_s), Uri.EscapeUriString (ninjaCritical_s), Uri.EscapeUriString (ninjaAvoid_s), teamHeroNum, getMD5 ("YOUR_KEY_SALT" + (string)ID + clearStage));
+				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type={0}&ID={1}&ClearStage={2}&TeamNinja={3}&NinjaAttack={4}&NinjaEnergy={5}&NinjaSpeed={6}&NinjaCritical={7}&NinjaAvoid={8}&HeroTeamNum={9}&Key={10}", Uri.EscapeUriString ("pvpmemberdata_upload"), Uri.EscapeUriString (ID), clearStage, Uri.EscapeUriString (teamNinja_s), Uri.EscapeUriString (ninjaAttack_s), Uri.EscapeUriString (ninjaEnergy_s), Uri.EscapeUriString (ninjaSpeed_s), Uri.EscapeUriString (ninjaCritical_s), Uri.EscapeUriString (ninjaAvoid_s), teamHeroNum, getMD5 ("YOUR_KEY_SALT" + ID + clearStage));
 				
 				WWW www = new WWW (url);
 				yield return www;
@@ -166,7 +166,7 @@ public class BattleServerManager : MonoBehaviour
 				int ticketUsed = NinjaInfoManager.Instance.ticketUsed;
 				int getBattleScore = NinjaInfoManager.Instance.teamBattlePoint;
 		
-				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_BattlePlay={0}&ID={1}&ClearStage={2}&PlayCount={3}&TicketUsed={4}&GetBattleScore={5}&Key={6}", Uri.EscapeUriString ("battlePlayData"), Uri.EscapeUriString (ID), clearStage, playCount, ticketUsed, getBattleScore, getMD5 ("YOUR_KEY_SALT" + (string)ID + clearStage));
+				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_BattlePlay={0}&ID={1}&ClearStage={2}&PlayCount={3}&TicketUsed={4}&GetBattleScore={5}&Key={6}", Uri.EscapeUriString ("battlePlayData"), Uri.EscapeUriString (ID), clearStage, playCount, ticketUsed, getBattleScore, getMD5 ("YOUR_KEY_SALT" + ID + clearStage));
 		
 				WWW www = new WWW (url);
 				yield return www;
@@ -226,7 +226,7 @@ public class BattleServerManager : MonoBehaviour
 				
 				Debug.Log("matchingNum : " + matchingNum);
 
-				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_BattleSetting={0}&ID={1}&ClearStage={2}&MatchingNum={3}&Key={4}", Uri.EscapeUriString ("teamBattleSetting"), Uri.EscapeUriString (ID), clearStage, matchingNum, getMD5 ("YOUR_KEY_SALT" + (string)ID + clearStage));
+				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_BattleSetting={0}&ID={1}&ClearStage={2}&MatchingNum={3}&Key={4}", Uri.EscapeUriString ("teamBattleSetting"), Uri.EscapeUriString (ID), clearStage, matchingNum, getMD5 ("YOUR_KEY_SALT" + ID + clearStage));
 
 				WWW www = new WWW (url);
 				yield return www;
@@ -297,7 +297,7 @@ public class BattleServerManager : MonoBehaviour
 		
 		IEnumerator RankingReceive ()
 		{
-				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_Ranking={0}&ID={1}&Key={2}", Uri.EscapeUriString ("teamranking_receive"), Uri.EscapeUriString (ID), getMD5 ("YOUR_KEY_SALT" + (string)ID + clearStage));
+				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_Ranking={0}&ID={1}&Key={2}", Uri.EscapeUriString ("teamranking_receive"), Uri.EscapeUriString (ID), getMD5 ("YOUR_KEY_SALT" + ID + clearStage));
 				
 				WWW www = new WWW (url);
 				yield return www;
@@ -364,7 +364,7 @@ public class BattleServerManager : MonoBehaviour
 		
 		IEnumerator RewardReceive ()
 		{
-				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_Reward={0}&ID={1}&ClearStage={2}&Key={3}", Uri.EscapeUriString ("pvprankingreward_receive"), Uri.EscapeUriString (ID), clearStage, getMD5 ("YOUR_KEY_SALT" + (string)ID + clearStage));
+				string url = string.Format ("http://raldavo.example/Defense/heroevo2_pvp.php?Type_Reward={0}&ID={1}&ClearStage={2}&Key={3}", Uri.EscapeUriString ("pvprankingreward_receive"), Uri.EscapeUriString (ID), clearStage, getMD5 ("YOUR_KEY_SALT" + ID + clearStage));
 				
 				WWW www = new WWW (url);
 				yield return www;
