@@ -53,8 +53,7 @@ public class Id_AttackMonsterControl : MonoBehaviour
         monAttack = monStat[0];        
         monEnergy = monStat[1];
         monReward = monStat[2];
-        float randomMonSpeed = Random.Range(0.3f, 0.8f);
-        monSpeedNum = randomMonSpeed;
+        monSpeedNum = Random.Range(0.3f, 0.8f);
         monNowEnergy = monEnergy;
     }
 

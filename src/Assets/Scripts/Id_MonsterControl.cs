@@ -47,14 +47,11 @@ public class Id_MonsterControl : MonoBehaviour
 	void StatSetting ()
 	{
 		if (monsterStatType == "fast") {
-			float monSpeed = UnityEngine.Random.Range (22f, 25f);
-			monSpeedNum = monSpeed;
+			monSpeedNum = UnityEngine.Random.Range (22f, 25f);
 		} else if (monsterStatType == "slow") {
-			float monSpeed = UnityEngine.Random.Range (27f, 31f);
-			monSpeedNum = monSpeed;
+			monSpeedNum = UnityEngine.Random.Range (27f, 31f);
 		} else {
-			float monSpeed = UnityEngine.Random.Range (24f, 28f);
-			monSpeedNum = monSpeed;
+			monSpeedNum = UnityEngine.Random.Range (24f, 28f);
 		}
 
 		long[] monStat = new long[3];

@@ -211,8 +211,7 @@ public class TeamBattleLounge : MonoBehaviour {
 	public void RandomNumGen()
 	{
 
-		int randomNumValue = Random.Range(0, 10); // 0부터 9까지 랜덤값
-		randomNumSet = randomNumValue;
+		randomNumSet = Random.Range(0, 10); // 0부터 9까지 랜덤값
 
 	}
 
@@ -221,8 +220,7 @@ public class TeamBattleLounge : MonoBehaviour {
 
 	public void RandomStageNumGen()
 	{
-		int randomStageNum = Random.Range(50, 1400);
-		randomStageNumSet = randomStageNum;
+		randomStageNumSet = Random.Range(50, 1400);
 	}
 
 
