@@ -90,9 +90,7 @@ public class BattleResultPop : MonoBehaviour {
 	}
 
 	// Update is called once per frame
-	#region update removed
 	void Update () {
 	
 	}
-	#endregion
 }

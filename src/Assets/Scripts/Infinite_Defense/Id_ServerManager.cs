@@ -31,19 +31,14 @@ public class Id_ServerManager : MonoBehaviour {
     //md5 암호화 method
     public static string getMD5(string value)
     {
-        //A
         UTF8Encoding utf8 = new UTF8Encoding();
         
-        //B
         byte[] bytes = utf8.GetBytes(value);
         
-        //C
         MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
         
-        //D
         byte[] hashBytes = md5.ComputeHash(bytes);
         
-        //E
         string hashString = string.Empty;
         for (int i = 0; i < hashBytes.Length; i++)
         {
