@@ -266,11 +266,11 @@ public class NinjaInfoManager : MonoBehaviour {
 	}
 
 	public void NinjaMemberInfoLoad () {
-		clearNinjaLevelNum = (int)StatController.instance.GetPrefsInt("ClearNinjaLevel");
-		evoNinjaNum = (int)StatController.instance.GetPrefsInt("EvoNinjaLevel");
+		clearNinjaLevelNum = StatController.instance.GetPrefsInt("ClearNinjaLevel");
+		evoNinjaNum = StatController.instance.GetPrefsInt("EvoNinjaLevel");
 		ninjaAmount = new int[clearNinjaLevelNum];
 		for (int cp=0; cp<clearNinjaLevelNum ; cp++) {
-			ninjaAmount[cp] = (int)StatController.instance.GetPrefsInt("AmountNinja"+(cp+1).ToString());
+			ninjaAmount[cp] = StatController.instance.GetPrefsInt("AmountNinja"+(cp+1).ToString());
 		}
 	}
 

@@ -282,7 +282,7 @@ public class NinjaListManager : MonoBehaviour
 
         int ninjaLevel = attackLevel + energyLevel;
 
-        if ((long)CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel < 1000)
+        if (CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel < 1000)
         {
             CoinManager.Instance.RemoveCoins(attackLevelUpPriceNum);
 
@@ -294,11 +294,11 @@ public class NinjaListManager : MonoBehaviour
             StartCoroutine(NinjaUpgradeMotion(curNinjaNum));
             SoundManager.Instance.PlaySound(SoundManager.Instance.levelUpClip);
         }
-        else if ((long)CoinManager.Instance.Coins < attackLevelUpPriceNum && ninjaLevel < 1000)
+        else if (CoinManager.Instance.Coins < attackLevelUpPriceNum && ninjaLevel < 1000)
         {
             Debug.Log("골드가 부족합니다.");
         }
-        else if ((long)CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel >= 1000)
+        else if (CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel >= 1000)
         {
             Debug.Log("만렙입니다.");
             NinjaInfoRefresh(curNinjaNum);
@@ -313,7 +313,7 @@ public class NinjaListManager : MonoBehaviour
 
         int ninjaLevel = attackLevel + energyLevel;
 
-        if ((long)CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel < 1000)
+        if (CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel < 1000)
         {
             CoinManager.Instance.RemoveMeats(energyLevelUpPriceNum);
 
@@ -325,11 +325,11 @@ public class NinjaListManager : MonoBehaviour
             StartCoroutine(NinjaUpgradeMotion(curNinjaNum));
             SoundManager.Instance.PlaySound(SoundManager.Instance.levelUpClip);
         }
-        else if ((long)CoinManager.Instance.Meats < energyLevelUpPriceNum && ninjaLevel < 1000)
+        else if (CoinManager.Instance.Meats < energyLevelUpPriceNum && ninjaLevel < 1000)
         {
             Debug.Log("골드가 부족합니다.");
         }
-        else if ((long)CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel >= 1000)
+        else if (CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel >= 1000)
         {
             Debug.Log("만렙입니다.");
             NinjaInfoRefresh(curNinjaNum);

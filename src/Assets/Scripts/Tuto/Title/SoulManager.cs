@@ -217,7 +217,7 @@ public class SoulManager : MonoBehaviour {
 			}
 		}
 		
-		return (long)soulInfo;
+		return soulInfo;
 	}
 	
 	//영혼 세부정보를 유닛의 영혼슬롯에 넣어주는 함수
