@@ -288,9 +288,9 @@ public class SkillManager : MonoBehaviour {
 	public void AutoRubyRewardAction() {
 		StopCoroutine(timeCoroutine);
 		currentTime=0;
-		CoinManager.Instance.AddRubys((ObscuredLong)(long)autoRubyAmountNum);
-		CoinManager.Instance.AddMeats((ObscuredLong)15);
-		CoinManager.Instance.AddStones((ObscuredLong)2);
+		CoinManager.Instance.AddRubys(autoRubyAmountNum);
+		CoinManager.Instance.AddMeats(15);
+		CoinManager.Instance.AddStones(2);
 		Destroy(GameObject.FindGameObjectWithTag("reward_ruby"));
 		StatController.instance.SetPrefs("currentTime_autoruby",0);
 		autoRubySlider.value=0;

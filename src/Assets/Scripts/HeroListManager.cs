@@ -260,7 +260,7 @@ public class HeroListManager : MonoBehaviour {
 	{
 		if(CoinManager.Instance.Rubys >= 50)
 		{
-			CoinManager.Instance.RemoveRubys((ObscuredLong)50);
+			CoinManager.Instance.RemoveRubys(50);
 			int selectedHero = ninjaManagerScript.nowSelectedHeroList;
 			StatController.instance.SetPrefs("LevelHeroAttack" + selectedHero.ToString(), 0);
 			StatController.instance.SetPrefs("LevelHeroEnergy" + selectedHero.ToString(), 0);
@@ -324,7 +324,7 @@ public class HeroListManager : MonoBehaviour {
 		
 		if(attackLevelUpPriceNum <= CoinManager.Instance.Coins && heroLevel < 1500)
 		{
-			CoinManager.Instance.RemoveCoins((ObscuredLong)attackLevelUpPriceNum);
+			CoinManager.Instance.RemoveCoins(attackLevelUpPriceNum);
 			int heroAttackLevelSet = heroAttackLevel + 1;
 			StatController.instance.SetPrefs("LevelHeroAttack" + nowSelectedHero.ToString(), heroAttackLevelSet);
 			HeroInfoRefresh(nowSelectedHero);
@@ -350,7 +350,7 @@ public class HeroListManager : MonoBehaviour {
 		
 		if(energyLevelUpPriceNum <= CoinManager.Instance.Meats && heroLevel < 1500)
 		{
-			CoinManager.Instance.RemoveMeats((ObscuredLong)energyLevelUpPriceNum);
+			CoinManager.Instance.RemoveMeats(energyLevelUpPriceNum);
 			int heroEnergyLevelSet = heroEnergyLevel + 1;
 			StatController.instance.SetPrefs("LevelHeroEnergy" + nowSelectedHero.ToString(), heroEnergyLevelSet);
 			HeroInfoRefresh(nowSelectedHero);
@@ -376,7 +376,7 @@ public class HeroListManager : MonoBehaviour {
 		{
 		if(upgradeSkillPrice <= CoinManager.Instance.Stones && heroSkillLevel < 100)
 		{
-			CoinManager.Instance.RemoveStones((ObscuredLong)upgradeSkillPrice);
+			CoinManager.Instance.RemoveStones(upgradeSkillPrice);
 			int heroSkillLevelSet = heroSkillLevel + 1;
 			StatController.instance.SetPrefs("LevelHeroSkill" + nowSelectedHero.ToString(), heroSkillLevelSet);
 			HeroInfoRefresh(nowSelectedHero);
@@ -426,7 +426,7 @@ public class HeroListManager : MonoBehaviour {
 		   NinjaInfoManager.Instance.heroActivationCheck[ninjaManagerScript.nowSelectedHeroList - 1] == 0)
 		{
 			pop_purchaseMentLabel.text = I2.Loc.LocalizationManager.GetTermTranslation("Magic/magic_noruby");
-			CoinManager.Instance.RemoveRubys((ObscuredLong)NinjaInfoManager.Instance.heroPriceNum[ninjaManagerScript.nowSelectedHeroList - 1]);
+			CoinManager.Instance.RemoveRubys(NinjaInfoManager.Instance.heroPriceNum[ninjaManagerScript.nowSelectedHeroList - 1]);
 			StatController.instance.SetPrefs("ActivateHero" +ninjaManagerScript.nowSelectedHeroList.ToString() , 1);
 			navigationManagerScript.ItemDestroy("herolistitem");
 			HeroListInitializeAction();
