@@ -465,16 +465,16 @@ public class NinjaInfoManager : MonoBehaviour {
 	//영웅 스탯 처리
 	public long[] HeroStatSetting (int heroNum) {
 		long[] heroStatArray = new long[6];
+		long extraStat1Type = 0;
 		long extraStat2Type = 0;
-		long extraStat3Type = 0;
 		long extraStat5Type = 0;
 		long extraStat6Type = 0;
 		if(heroNum == 1){
 			for (int i = 0; i < 4; i++) {
 				if(heroSoulTypeNum1[i] == 1){
-					extraStat2Type += heroSoulAbilityNum1[i];
+					extraStat1Type += heroSoulAbilityNum1[i];
 				} else if(heroSoulTypeNum1[i] == 2){
-					extraStat3Type += heroSoulAbilityNum1[i];
+					extraStat2Type += heroSoulAbilityNum1[i];
 				} else if(heroSoulTypeNum1[i] == 5){
 					extraStat5Type += heroSoulAbilityNum1[i];
 				} else if(heroSoulTypeNum1[i] == 6){
@@ -484,9 +484,9 @@ public class NinjaInfoManager : MonoBehaviour {
 		} else if(heroNum == 2){
 			for (int i = 0; i < 4; i++) {
 				if(heroSoulTypeNum2[i] == 1){
-					extraStat2Type += heroSoulAbilityNum2[i];
+					extraStat1Type += heroSoulAbilityNum2[i];
 				} else if(heroSoulTypeNum2[i] == 2){
-					extraStat3Type += heroSoulAbilityNum2[i];
+					extraStat2Type += heroSoulAbilityNum2[i];
 				} else if(heroSoulTypeNum2[i] == 5){
 					extraStat5Type += heroSoulAbilityNum2[i];
 				} else if(heroSoulTypeNum2[i] == 6){
@@ -496,9 +496,9 @@ public class NinjaInfoManager : MonoBehaviour {
 		} else if(heroNum == 3){
 			for (int i = 0; i < 4; i++) {
 				if(heroSoulTypeNum3[i] == 1){
-					extraStat2Type += heroSoulAbilityNum3[i];
+					extraStat1Type += heroSoulAbilityNum3[i];
 				} else if(heroSoulTypeNum3[i] == 2){
-					extraStat3Type += heroSoulAbilityNum3[i];
+					extraStat2Type += heroSoulAbilityNum3[i];
 				} else if(heroSoulTypeNum3[i] == 5){
 					extraStat5Type += heroSoulAbilityNum3[i];
 				} else if(heroSoulTypeNum3[i] == 6){
@@ -508,9 +508,9 @@ public class NinjaInfoManager : MonoBehaviour {
 		} else if(heroNum == 4){
 			for (int i = 0; i < 4; i++) {
 				if(heroSoulTypeNum4[i] == 1){
-					extraStat2Type += heroSoulAbilityNum4[i];
+					extraStat1Type += heroSoulAbilityNum4[i];
 				} else if(heroSoulTypeNum4[i] == 2){
-					extraStat3Type += heroSoulAbilityNum4[i];
+					extraStat2Type += heroSoulAbilityNum4[i];
 				} else if(heroSoulTypeNum4[i] == 5){
 					extraStat5Type += heroSoulAbilityNum4[i];
 				} else if(heroSoulTypeNum4[i] == 6){
@@ -522,10 +522,10 @@ public class NinjaInfoManager : MonoBehaviour {
 		long powerLevel = StatController.instance.GetPrefsInt("LevelHeroAttack"+heroNum.ToString());
 		long energyLevel = StatController.instance.GetPrefsInt("LevelHeroEnergy"+heroNum.ToString());
 		long skillLevel = StatController.instance.GetPrefsInt("LevelHeroSkill"+heroNum.ToString());
-		long totalAttackNum = heroPowerNum[heroNum-1] + (heroAddPower[heroNum-1]*powerLevel) + extraStat2Type;
+		long totalAttackNum = heroPowerNum[heroNum-1] + (heroAddPower[heroNum-1]*powerLevel) + extraStat1Type;
 		heroStatArray[0] = (long)((float)totalAttackNum + System.Math.Ceiling((double)((totalAttackNum * (magicFinalStat[1]*0.01f)))));
 		heroStatArray[1] = heroSpeedNum[heroNum-1];
-		heroStatArray[2] = heroEnergyNum[heroNum-1] + (heroAddEnergy[heroNum-1]*energyLevel) + extraStat3Type;
+		heroStatArray[2] = heroEnergyNum[heroNum-1] + (heroAddEnergy[heroNum-1]*energyLevel) + extraStat2Type;
 		heroStatArray[3] = heroSkillNum[heroNum-1] + (heroAddSkill[heroNum-1]*skillLevel);
 		if(extraStat5Type > 75){
 			extraStat5Type = 75;

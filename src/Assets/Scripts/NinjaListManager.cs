@@ -266,12 +266,12 @@ public class NinjaListManager : MonoBehaviour
     //Ninja Num을 추적 노드롤 빼내어 각 스탯을 산출한다.
     void NinjaStatLoad(int ninjanum)
     {
-        long[] ninSta = new long[3];
-        ninSta = NinjaInfoManager.Instance.NinjaStatSetting(ninjanum);
+        long[] ninjaStat = new long[3];
+        ninjaStat = NinjaInfoManager.Instance.NinjaStatSetting(ninjanum);
 
-        ninjaPower = ninSta[0];
-        attackSpeed = (float)ninSta[1] * 0.1f;
-        ninjaEnergy = ninSta[2];
+        ninjaPower = ninjaStat[0];
+        attackSpeed = (float)ninjaStat[1] * 0.1f;
+        ninjaEnergy = ninjaStat[2];
     }
 
     public void AttackLevelUpAction()
