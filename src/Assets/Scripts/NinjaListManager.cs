@@ -266,12 +266,12 @@ public class NinjaListManager : MonoBehaviour
     //Ninja Num을 추적 노드롤 빼내어 각 스탯을 산출한다.
     void NinjaStatLoad(int ninjanum)
     {
-        long[] ninSta = new long[3];
-        ninSta = NinjaInfoManager.Instance.NinjaStatSetting(ninjanum);
+        long[] ninjaStat = new long[3];
+        ninjaStat = NinjaInfoManager.Instance.NinjaStatSetting(ninjanum);
 
-        ninjaPower = ninSta[0];
-        attackSpeed = (float)ninSta[1] * 0.1f;
-        ninjaEnergy = ninSta[2];
+        ninjaPower = ninjaStat[0];
+        attackSpeed = (float)ninjaStat[1] * 0.1f;
+        ninjaEnergy = ninjaStat[2];
     }
 
     public void AttackLevelUpAction()
@@ -282,7 +282,7 @@ public class NinjaListManager : MonoBehaviour
 
         int ninjaLevel = attackLevel + energyLevel;
 
-        if ((long)CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel < 1000)
+        if (CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel < 1000)
         {
             CoinManager.Instance.RemoveCoins(attackLevelUpPriceNum);
 
@@ -294,11 +294,11 @@ public class NinjaListManager : MonoBehaviour
             StartCoroutine(NinjaUpgradeMotion(curNinjaNum));
             SoundManager.Instance.PlaySound(SoundManager.Instance.levelUpClip);
         }
-        else if ((long)CoinManager.Instance.Coins < attackLevelUpPriceNum && ninjaLevel < 1000)
+        else if (CoinManager.Instance.Coins < attackLevelUpPriceNum && ninjaLevel < 1000)
         {
             Debug.Log("골드가 부족합니다.");
         }
-        else if ((long)CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel >= 1000)
+        else if (CoinManager.Instance.Coins >= attackLevelUpPriceNum && ninjaLevel >= 1000)
         {
             Debug.Log("만렙입니다.");
             NinjaInfoRefresh(curNinjaNum);
@@ -313,7 +313,7 @@ public class NinjaListManager : MonoBehaviour
 
         int ninjaLevel = attackLevel + energyLevel;
 
-        if ((long)CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel < 1000)
+        if (CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel < 1000)
         {
             CoinManager.Instance.RemoveMeats(energyLevelUpPriceNum);
 
@@ -325,11 +325,11 @@ public class NinjaListManager : MonoBehaviour
             StartCoroutine(NinjaUpgradeMotion(curNinjaNum));
             SoundManager.Instance.PlaySound(SoundManager.Instance.levelUpClip);
         }
-        else if ((long)CoinManager.Instance.Meats < energyLevelUpPriceNum && ninjaLevel < 1000)
+        else if (CoinManager.Instance.Meats < energyLevelUpPriceNum && ninjaLevel < 1000)
         {
             Debug.Log("골드가 부족합니다.");
         }
-        else if ((long)CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel >= 1000)
+        else if (CoinManager.Instance.Meats >= energyLevelUpPriceNum && ninjaLevel >= 1000)
         {
             Debug.Log("만렙입니다.");
             NinjaInfoRefresh(curNinjaNum);
