@@ -14,7 +14,7 @@ public class BossListItem : MonoBehaviour
 
     int clearedStageNum;
 
-    int stageNNN;
+    int targetStageNum;
 
     BossListManager bossListManagerScript;
 
@@ -83,14 +83,14 @@ public class BossListItem : MonoBehaviour
         {
             if(bossListNum == 1)
             {
-                stageNNN = 1;
+                targetStageNum = 1;
             }
             else
             {
-                stageNNN = 100 * bossListNum - 100 + 1;
+                targetStageNum = 100 * bossListNum - 100 + 1;
             }
 
-            bossListManagerScript.targetStageNum = stageNNN;
+            bossListManagerScript.targetStageNum = targetStageNum;
 
             bossListManagerScript.StageMovePopOpen();
         }
