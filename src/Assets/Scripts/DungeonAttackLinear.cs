@@ -9,7 +9,7 @@ public class DungeonAttackLinear : MonoBehaviour {
 	float yPosition;
 	float addPosition;
 
-	GameObject targetNinja;
+	GameObject targetHero;
 	NinjaDungeonManager ninjaDungeonManagerScript;
 	// Use this for initialization
 	void Awake () {
@@ -22,7 +22,7 @@ public class DungeonAttackLinear : MonoBehaviour {
 		effectSprite.scale = new Vector3(-2.0f, 2.0f, 1f);
 		xPosition = -4f;
 		addPosition = -0.4f;
-		targetNinja = GameObject.FindGameObjectWithTag ("dungeonhero");
+		targetHero = GameObject.FindGameObjectWithTag ("dungeonhero");
 		AttackEffectAction ();
 		AttackSpriteManager ();
 	}
@@ -66,7 +66,7 @@ public class DungeonAttackLinear : MonoBehaviour {
 			Vector3 damagePos = new Vector3 (damagePosX, damagePosY, 0);
 			Instantiate (ninjaDungeonManagerScript.damagaEffect [2], damagePos, Quaternion.identity);
 		}
-		targetNinja.SendMessage("HeroReduceEnergy",attackPower);
+		targetHero.SendMessage("HeroReduceEnergy",attackPower);
 	}
 
 	public void DestroyEffect () {

@@ -12,7 +12,7 @@ public class DungeonAttackParabola : MonoBehaviour {
 	float attackSize;
 	float attackRotate;
 
-	GameObject targetNinja;
+	GameObject targetHero;
 	NinjaDungeonManager ninjaDungeonManagerScript;
 	// Use this for initialization
 
@@ -35,7 +35,7 @@ public class DungeonAttackParabola : MonoBehaviour {
 			attackRotate = Random.Range (200f, 360f);
 		}
 
-		targetNinja = GameObject.FindGameObjectWithTag ("dungeonhero");
+		targetHero = GameObject.FindGameObjectWithTag ("dungeonhero");
 		AttackEffectAction ();
 		AttackSpriteManager ();
 	}
@@ -87,7 +87,7 @@ public class DungeonAttackParabola : MonoBehaviour {
 			Vector3 damagePos = new Vector3 (damagePosX, damagePosY, 0);
 			Instantiate (ninjaDungeonManagerScript.damagaEffect [0], damagePos, Quaternion.identity);
 		}
-		targetNinja.SendMessage("HeroReduceEnergy",attackPower);
+		targetHero.SendMessage("HeroReduceEnergy",attackPower);
 	}
 
 	public void DestroyEffect () {
