@@ -108,15 +108,15 @@ public class NinjaAttack : MonoBehaviour {
             selectedMonObject = monGroup.transform.GetChild(monsterNumber).gameObject;
 
             //몬스터의 위치값 검색
-            float targetNinjaPositionX = selectedMonObject.transform.position.x;
-            float targetNinjaPositionY = selectedMonObject.transform.position.y;
+            float targetMonPositionX = selectedMonObject.transform.position.x;
+            float targetMonPositionY = selectedMonObject.transform.position.y;
 
             //이펙트의 위치 값 검색
             float effectPositionX = this.gameObject.transform.position.x;
             float effectPositionY = this.gameObject.transform.position.y;
 
             //이펙트의 xyz 위치 이동(dotween)
-            this.gameObject.transform.DOJump(new Vector3(targetNinjaPositionX - (effectPositionX + 0.2f), targetNinjaPositionY - effectPositionY, 0.0f), 1.0f, 1, 0.8f).SetEase(Ease.Linear).SetRelative();
+            this.gameObject.transform.DOJump(new Vector3(targetMonPositionX - (effectPositionX + 0.2f), targetMonPositionY - effectPositionY, 0.0f), 1.0f, 1, 0.8f).SetEase(Ease.Linear).SetRelative();
 
             attackSize = Random.Range(0.1f, 0.4f);
             attackRotate = Random.Range(0, 0);

@@ -140,8 +140,8 @@ public class NinjaAttack_Linear2 : MonoBehaviour {
             selectedMonObject = monGroup.transform.GetChild(resultTargetNum).gameObject;
 
             //몬스터의 위치값 검색
-            float targetNinjaPositionX = monGroup.transform.GetChild(resultTargetNum).gameObject.transform.position.x;
-            float targetNinjaPositionY = monGroup.transform.GetChild(resultTargetNum).gameObject.transform.position.y - 3.9f;
+            float targetMonPositionX = monGroup.transform.GetChild(resultTargetNum).gameObject.transform.position.x;
+            float targetMonPositionY = monGroup.transform.GetChild(resultTargetNum).gameObject.transform.position.y - 3.9f;
             
             //이펙트의 위치 값 검색
             float effectPositionX = this.gameObject.transform.position.x;
@@ -150,13 +150,13 @@ public class NinjaAttack_Linear2 : MonoBehaviour {
             float mainScaleX;
 
             //메인에서 이펙트 방향(양수 일 경우에는 음수, 음수일때는 양수라서 * -1을 해준다.)
-            if (effectPositionX < targetNinjaPositionX)
+            if (effectPositionX < targetMonPositionX)
             {
-                mainScaleX = targetNinjaPositionX;
+                mainScaleX = targetMonPositionX;
             }
             else
             {
-                mainScaleX = targetNinjaPositionX * -1;
+                mainScaleX = targetMonPositionX * -1;
                 effectSprite.scale = new Vector3(-1.0f, 1.0f, 1.0f);
             }
 
@@ -164,7 +164,7 @@ public class NinjaAttack_Linear2 : MonoBehaviour {
             attackSpeedNum = 0.2f + mainScaleX / 20.0f;
 
             //이펙트의 xyz 위치 이동(dotween)
-            this.gameObject.transform.DOLocalMove(new Vector3(targetNinjaPositionX - (effectPositionX / 1.0f) - 0.2f, targetNinjaPositionY - (effectPositionY / 8.0f) + 0.7f, 0.0f), attackSpeedNum , false).SetEase(Ease.Linear).SetRelative().OnComplete(DestroyEffect);
+            this.gameObject.transform.DOLocalMove(new Vector3(targetMonPositionX - (effectPositionX / 1.0f) - 0.2f, targetMonPositionY - (effectPositionY / 8.0f) + 0.7f, 0.0f), attackSpeedNum , false).SetEase(Ease.Linear).SetRelative().OnComplete(DestroyEffect);
             
             //이동 시간 후 데미지 액션
             Invoke("DemageAction", attackSpeedNum);
