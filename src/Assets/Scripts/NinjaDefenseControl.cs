@@ -67,21 +67,21 @@ public class NinjaDefenseControl : MonoBehaviour {
 	}
 	
 	void HideEffect(){
-		float m_posX=gameObject.transform.position.x;
-		float m_posY=gameObject.transform.position.y;			
-		Vector3 effectPosition=new Vector3(m_posX,m_posY-0.2f,0f);
+		float posX=gameObject.transform.position.x;
+		float posY=gameObject.transform.position.y;			
+		Vector3 effectPosition=new Vector3(posX,posY-0.2f,0f);
 		Instantiate(ninjaDefenseManagerScript.ninjaAttackEffect[0],effectPosition,Quaternion.identity);			
 	}
 	
 	void StatSetting(){
-		long[] m_ninjaStatSet=new long[5];
-		m_ninjaStatSet=NinjaInfoManager.Instance.NinjaStatSetting(ninjaIdNum);
+		long[] ninjaStatSet=new long[5];
+		ninjaStatSet=NinjaInfoManager.Instance.NinjaStatSetting(ninjaIdNum);
 		
-		ninjaPower=m_ninjaStatSet[0];
-		attackSpeed=m_ninjaStatSet[1]*0.1f;
-		ninjaEnergy=m_ninjaStatSet[2];
-		criticalNum=m_ninjaStatSet[3];
-		avoidNum=m_ninjaStatSet[4];
+		ninjaPower=ninjaStatSet[0];
+		attackSpeed=ninjaStatSet[1]*0.1f;
+		ninjaEnergy=ninjaStatSet[2];
+		criticalNum=ninjaStatSet[3];
+		avoidNum=ninjaStatSet[4];
 	
 		NinjaInfoManager.Instance.myNinjaAttack[ninjaTeamNum]=ninjaPower;
 		NinjaInfoManager.Instance.myNinjaEnergy[ninjaTeamNum]=ninjaEnergy;
@@ -131,9 +131,9 @@ public class NinjaDefenseControl : MonoBehaviour {
 			
 
 			//Direction flip depending on monster's position
-			float m_posX=gameObject.transform.position.x;
-			float m_posX2=monGroup.transform.GetChild(resultTargetNum).gameObject.transform.position.x;
-			if(m_posX<m_posX2){
+			float posX=gameObject.transform.position.x;
+			float monPosX=monGroup.transform.GetChild(resultTargetNum).gameObject.transform.position.x;
+			if(posX<monPosX){
 				ninjaSprite.scale=new Vector3(1.2f,1.2f,1f);
 			}else{
 				ninjaSprite.scale=new Vector3(-1.2f,1.2f,1f);
@@ -154,9 +154,9 @@ public class NinjaDefenseControl : MonoBehaviour {
 			}
 		
 			if(attackActionType=="parabola"){
-				float m_posX=gameObject.transform.position.x;
-				float m_posY=gameObject.transform.position.y;			
-				Vector3 ninjaPositionParb=new Vector3(m_posX,m_posY+0.2f,0f);
+				float posX=gameObject.transform.position.x;
+				float posY=gameObject.transform.position.y;			
+				Vector3 ninjaPositionParb=new Vector3(posX,posY+0.2f,0f);
 				nowAttackObject=Instantiate(
 					ninjaDefenseManagerScript.ninjaAttackObject[0],
 					ninjaPositionParb,
@@ -174,9 +174,9 @@ public class NinjaDefenseControl : MonoBehaviour {
 				}				
 				ninjaAttackScript.attackSpriteType=attackSpriteType;
 			}else if(attackActionType=="linear"){
-				float m_posX=gameObject.transform.position.x;
-				float m_posY=gameObject.transform.position.y;			
-				Vector3 ninjaPositionParb=new Vector3(m_posX,m_posY-0.1f,0f);
+				float posX=gameObject.transform.position.x;
+				float posY=gameObject.transform.position.y;			
+				Vector3 ninjaPositionParb=new Vector3(posX,posY-0.1f,0f);
 				nowAttackObject=Instantiate(
 					ninjaDefenseManagerScript.ninjaAttackObject[1],
 					ninjaPositionParb,
@@ -213,9 +213,9 @@ public class NinjaDefenseControl : MonoBehaviour {
 
 		int ranAvoid=Random.Range(0,101);
 		if(ranAvoid<avoidNum){
-			float m_posX=gameObject.transform.position.x;
-			float m_posY=gameObject.transform.position.y+0.3f;	
-			Vector3 iconPosition=new Vector3(m_posX,m_posY,0f);
+			float posX=gameObject.transform.position.x;
+			float posY=gameObject.transform.position.y+0.3f;	
+			Vector3 iconPosition=new Vector3(posX,posY,0f);
 			Instantiate(ninjaDefenseManagerScript.missEffectIcon,iconPosition,Quaternion.identity);
 			
 		}else{
@@ -225,8 +225,8 @@ public class NinjaDefenseControl : MonoBehaviour {
 			if(ninjaNowEnergy<=0){
 				NinjaDestroy();		
 			}
-			float m_value=(float)ninjaNowEnergy/(float)ninjaEnergy;
-			ninjaEnergybar.Value=m_value;			
+			float energyValue=(float)ninjaNowEnergy/(float)ninjaEnergy;
+			ninjaEnergybar.Value=energyValue;			
 		}
 			
 	}

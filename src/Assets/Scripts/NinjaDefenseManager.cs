@@ -172,8 +172,8 @@ public class NinjaDefenseManager : MonoBehaviour {
 	}
 	
 	public void HeroInstantiate(){
-		float m_posX=Random.Range(0.5f,-0.8f);
-		heroPosition=new Vector3(m_posX,4f,0f);
+		float posX=Random.Range(0.5f,-0.8f);
+		heroPosition=new Vector3(posX,4f,0f);
 		GameObject heroObjectOri=Instantiate(heroCharacterObject[heroNumNow-1]) as GameObject;
 		heroObjectOri.transform.parent=heroGroup.transform;
 		heroObjectOri.transform.localPosition=heroPosition;
@@ -192,13 +192,13 @@ public class NinjaDefenseManager : MonoBehaviour {
 		int count=0;
 		do{
 			if(defenseStageManagerScript.stageBattleType=="battle"){
-				float m_mirrorPosX=Random.Range(-0.5f,-3f);		
-				float m_posY=Random.Range(3.2f,3.7f);	
-				NinjaPosition=new Vector3(m_mirrorPosX,m_posY,0f);
+				float mirrorPosX=Random.Range(-0.5f,-3f);		
+				float posY=Random.Range(3.2f,3.7f);	
+				NinjaPosition=new Vector3(mirrorPosX,posY,0f);
 			}else{
-				float m_posX=Random.Range(1.0f,-3f);		
-				float m_posY=Random.Range(3.2f,3.7f);	
-				NinjaPosition=new Vector3(m_posX,m_posY,0f);
+				float posX=Random.Range(1.0f,-3f);		
+				float posY=Random.Range(3.2f,3.7f);	
+				NinjaPosition=new Vector3(posX,posY,0f);
 			}
 			
 			
