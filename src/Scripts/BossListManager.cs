@@ -28,7 +28,7 @@ public class BossListManager : MonoBehaviour
     {
         StageMovePop.SetActive(true);
 
-        meterText = LocalizationManager.GetTermTranslation(("boss_mment").ToString(), true);
+        meterText = LocalizationManager.GetTermTranslation("boss_mment", true);
 
         stageTargetLabel.text = targetStageNum.ToString() + " " + meterText;
     }

@@ -394,7 +394,7 @@ public class MonsterManager : MonoBehaviour {
         arrayReset[2] = (long)(bossEnergy - (bossEnergy * ((float)NinjaInfoManager.Instance.magicFinalStat[6] * (float)0.01)));
 
         //다음 스텟 계산(루비량)
-        long bossRuby = (long)(bossRubyNum[monArrayAmount]);
+        long bossRuby = bossRubyNum[monArrayAmount];
         arrayReset[3] = (long)(bossRuby + (bossRuby * ((float)NinjaInfoManager.Instance.magicFinalStat[4] * (float)0.01)) + 1.0f);  //루비곱: +21%(마성의힘 5번)
 
 
