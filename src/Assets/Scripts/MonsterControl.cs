@@ -40,16 +40,13 @@ public class MonsterControl : MonoBehaviour {
 	void StatSetting(){
 		
 		if ( monsterStatType == "fast" ){
-			float monSpeed = Random.Range(17.0f, 21.0f);
-			monSpeedNum = monSpeed;
+			monSpeedNum = Random.Range(17.0f, 21.0f);
 		}
 		else if ( monsterStatType == "slow" ){
-			float monSpeed = Random.Range(26.0f, 31.0f);
-			monSpeedNum = monSpeed;			
+			monSpeedNum = Random.Range(26.0f, 31.0f);			
 		}
 		else {
-			float monSpeed = Random.Range(22.0f, 27.0f);
-			monSpeedNum = monSpeed;
+			monSpeedNum = Random.Range(22.0f, 27.0f);
 		}
 
 		long[] monStatInfo = new long[4];

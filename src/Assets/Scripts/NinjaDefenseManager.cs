@@ -245,8 +245,7 @@ public class NinjaDefenseManager : MonoBehaviour {
 	}	
 #endregion -------------------------------------------------------------------	
 	public void HeroSkillActivationCheck(){
-		int nowNum=heroNumNow;
-		if(nowNum!=0){
+		if(heroNumNow!=0){
 			StartCoroutine(HeroSkillAbailibleCheck());
 		}
 	}		
