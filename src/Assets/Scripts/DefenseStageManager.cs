@@ -150,7 +150,7 @@ public class DefenseStageManager : MonoBehaviour {
 		}
 
 		//무한의 탑 모드 스테이지 번호 초과시
-		if(stageNumNow > 5400){
+		if(stageNumNow > maxStageNum){
 			StageResetAction();
 		}
 		
