@@ -53,7 +53,7 @@ public class BossmobListItem : MonoBehaviour {
 	}
 
 	public void RequestBossCallByRuby(){
-		if((long)CoinManager.Instance.Rubys >= bossCallCostNum){
+		if(CoinManager.Instance.Rubys >= bossCallCostNum){
 			CoinManager.Instance.RemoveRubys(bossCallCostNum);
 			bossDefenseManagerScript.BossCallByRuby(bossMobNum-1);
 			SoundManager.Instance.PlaySound(SoundManager.Instance.hitButton);
