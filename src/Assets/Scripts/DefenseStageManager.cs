@@ -61,8 +61,6 @@ public class DefenseStageManager : MonoBehaviour {
 	
 
 
-	private static Dictionary<string,int> jo;
-
 	void Awake(){
 		ninjaDefenseManagerScript = GameObject.Find("NinjaDefenseManager").GetComponent<NinjaDefenseManager>();
 		monsterManagerScript = GameObject.Find("MonsterManager").GetComponent<MonsterManager>();

@@ -49,8 +49,6 @@ public class SkillListItem : MonoBehaviour
     string finalLevelText;
 
 
-    static Dictionary<string, int> jv;
-
     SkillManager skillManagerScript;
     NinjaManager ninjaManagerScript;
 
